@@ -1,0 +1,725 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using System.Collections.Generic;
+
+public partial class MenuControl : MonoBehaviour
+{
+	/// <summary>
+	/// Switches to the shop overview: shows the shop menu and right area, and hides the other menus
+	/// and the sub-shop listing.
+	/// </summary>
+	public void GoShopMenu()
+	{
+		this.MenuMode = MenuControl.EMenuMode.eMenuModeShopMenu;
+		this.MainMenu.SetActive(true);
+		this.Header.SetActive(true);
+		this.Contents.SetActive(true);
+        rightArea.SetActive (true);
+		this.ButtonListMenu.SetActive(false);
+		this.CharaIntroMenu.SetActive(false);
+		this.AreaSelect.SetActive(false);
+		this.StageSelect.SetActive(false);
+		this.CharacterMenu.SetActive(false);
+		this.ItemMenu.SetActive(false);
+        this.shopMenuObj.SetActive(true);
+		this.OptionMenu.SetActive(false);
+		this.ProfileMenu.SetActive(false);
+		this.PlayingMenu.SetActive(false);
+		this.SoundSettingMenu.SetActive(false);
+		this.CreditsMenuInst.gameObject.SetActive(false);
+		this.NewsMenuInst.gameObject.SetActive(false);
+		this.TradeLawMenuInst.gameObject.SetActive(false);
+		this.PushNoticeMenuInst.gameObject.SetActive(false);
+		this.ClearPresentMenuInst.gameObject.SetActive(false);
+		this.UpdateInformationInst.gameObject.SetActive(false);
+		this.RestorePerchasingMenuInst.gameObject.SetActive(false);
+		this.MenuModel.SetActive(true);
+		this.SelectCostumeModel.SetActive(false);
+		this.JewelObj.SetActive(false);
+		this.AreaButton.interactable = true;
+		this.CharaButton.interactable = true;
+		// The item menu button can only be pressed when at least one item is held.
+		if (GlobalObject.GetItemCount() > 0)
+		{
+			this.ItemButton.interactable = true;
+		}
+		else
+		{
+			this.ItemButton.interactable = false;
+		}
+		this.OptionButton.interactable = true;
+        // The shop button is disabled here because this screen is the shop overview itself. The
+        // sub-shops re-enable it so it can lead back here.
+        this.ShopButton.interactable = false;
+		this.CostumeCastOffButton.gameObject.SetActive(false);
+		this.ShopItemSoldOutInst.gameObject.SetActive(false);
+		this.ShareButton.SetActive(false);
+        this.BackArrow.SetActive(false);
+        this.BackArrow2.SetActive(false);
+        this.NextArrow.SetActive(false);
+		this.MenuTitle.SetText(SystemText.instance.GetText(SystemText.ID.TEXT_019));
+		this.MenuTitle.ActiveNormal();
+		// Star markers left over from the stage select are destroyed so they don't show over the
+		// shop.
+		GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
+		GameObject[] array2 = array;
+		for (int i = 0; i < array2.Length; i++)
+		{
+			GameObject obj = array2[i];
+			UnityEngine.Object.Destroy(obj);
+		}
+		// Flag 4 is set right after the tutorial is created, so the first-visit shop tutorial
+		// appears only once across all shop screens. It is skipped while bIsWindow is true and
+		// will show on a later visit.
+		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
+		{
+			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
+			this.TutorialFirstShopInst.gameObject.SetActive(true);
+			GlobalObject.SetFlag(4, 1);
+		}
+	}
+
+	/// <summary>
+	/// Opens the character shop. It reuses ItemMenu as the scrolling list and fills it in
+	/// UpdateShopHoshikui.
+	/// </summary>
+	public void GoCharacterShop()
+	{
+        this.MenuMode = MenuControl.EMenuMode.eMenuModeShopCharacter;
+        this.MainMenu.SetActive(true);
+        this.Header.SetActive(true);
+        this.Contents.SetActive(true);
+        this.rightArea.SetActive (false);
+        this.ButtonListMenu.SetActive(false);
+        this.CharaIntroMenu.SetActive(false);
+        this.AreaSelect.SetActive(false);
+        this.StageSelect.SetActive(false);
+        this.CharacterMenu.SetActive(false);
+        this.ItemMenu.SetActive(true);
+        this.PopupWindowMenu.SetActive(false);
+        this.PurchaseCostumeWindowMenu.SetActive(false);
+        this.shopMenuObj.SetActive(false);
+        this.OptionMenu.SetActive(false);
+        this.MenuModel.SetActive(true);
+        this.SelectCostumeModel.SetActive(false);
+        this.AreaButton.interactable = true;
+        this.CharaButton.interactable = true;
+        if (GlobalObject.GetItemCount() > 0)
+        {
+            this.ItemButton.interactable = true;
+        }
+        else
+        {
+            this.ItemButton.interactable = false;
+        }
+        this.OptionButton.interactable = true;
+        this.ShopButton.interactable = true;
+        this.CostumeCastOffButton.gameObject.SetActive(false);
+        this.ShopItemSoldOutInst.gameObject.SetActive(false);
+        this.ShareButton.SetActive(false);
+        this.BackArrow.SetActive(true);
+        this.BackArrow2.SetActive(false);
+        this.NextArrow.SetActive(true);
+        this.MenuTitle.SetText(SystemText.instance.GetText(SystemText.ID.TEXT_020));
+        this.MenuTitle.ActiveButton();
+        // The title turns into a button that moves to the next shop: character, then item, then
+        // costume, then back to character.
+        this.MenuTitle.AddListener(delegate
+        {
+            this.OnClickGotoItemShopMenu();
+        });
+        this.UpdateShopHoshikui();
+        // Same one-time tutorial check as the other shop screens; it shares flag 4 with them.
+        if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
+        {
+            this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+            this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
+            this.TutorialFirstShopInst.gameObject.SetActive(true);
+            GlobalObject.SetFlag(4, 1);
+        }                
+	}
+
+    /// <summary>
+    /// Rebuilds the character shop list. It shows unlocked characters with their star price and an
+    /// optional money price, and wires each buy button to ConfirmHoshikuiBuying.
+    /// </summary>
+    public void UpdateShopHoshikui()
+    {
+        // Removes the previous listing before rebuilding it.
+        GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
+        GameObject[] array2 = array;
+        for (int i = 0; i < array2.Length; i++)
+        {
+            GameObject obj = array2[i];
+            UnityEngine.Object.Destroy(obj);
+        }
+        List<int> list = new List<int>();
+        List<int> list2 = new List<int>();
+        list2.AddRange(GlobalObject.instance.HoshikuiResID);
+        // Builds the display order. Walking the condition tables from the last entry down, each
+        // entry adds the position of its area-unlock reward and then its area-clear reward, so
+        // later areas' rewards are listed first.
+        for (int j = GlobalObject.instance.HoshikuiGetConditionsAriaUnlock.Length - 1; j >= 0; j--)
+        {
+            // FindIndex runs right away, so the lambda reads this iteration's j; the result is a
+            // position in HoshikuiResID, not an ID.
+            int num = list2.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaUnlock[j]);
+            if (num >= 0)
+            {
+                list.Add(num);
+            }
+            num = list2.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaClear[j]);
+            if (num >= 0)
+            {
+                list.Add(num);
+            }
+        }
+        
+        int num2;
+        // Appends every position not placed by the area conditions, in ascending order, so all
+        // gHoshikuiKindMax kinds get a slot. For example, with 5 kinds and [3, 1] from the
+        // conditions, the order becomes [3, 1, 0, 2, 4].
+        for (int k = 0; k < GlobalObject.gHoshikuiKindMax; k++)
+        {
+            num2 = list.FindIndex((int pos) => pos == k);
+            if (num2 == -1)
+            {
+                list.Add(k);
+            }
+        }
+        int num3 = 0;
+        // Only the first gHoshikuiKindMax entries of the order are read, and only kinds whose
+        // gGetHoshikui flag is 1 get a row.
+        for (int l = 0; l < GlobalObject.gHoshikuiKindMax; l++)
+        {
+            num2 = list[l];
+            if (GlobalObject.gGetHoshikui[num2] == 1)
+            {
+                RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+                rectTransform.SetParent(this.MenuContent, false);
+                num3++;
+                RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
+                RectTransform[] array3 = componentsInChildren;
+                for (int m = 0; m < array3.Length; m++)
+                {
+                    RectTransform rectTransform2 = array3[m];
+                    // One prefab serves several list types, so only the costume-style section is
+                    // left active for this row.
+                    if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop")
+                    {
+                        rectTransform2.gameObject.SetActive(false);
+                    }
+                    else if(rectTransform2.gameObject.name == "Shop_Costume")
+                    {
+                        rectTransform2.gameObject.SetActive(true);
+                    }
+                }
+                Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
+                Image[] array4 = componentsInChildren2;
+                for (int n = 0; n < array4.Length; n++)
+                {
+                    Image image = array4[n];
+                    if (image.gameObject.name == "Shop_Costume_Image")
+                    {
+                        image.sprite = this.CharaSelectIcon[num2];
+                    }
+                    if (image.gameObject.name == "PanelCountBG")
+                    {
+                        image.gameObject.SetActive(false);
+                    }
+                }
+                Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
+                Text[] array5 = componentsInChildren3;
+                for (int num4 = 0; num4 < array5.Length; num4++)
+                {
+                    Text text = array5[num4];
+                    if (text.gameObject.name == "Shop_Costume_Name")
+                    {
+                        text.text = GlobalObject.instance.HoshikuiName[num2];
+                    }
+                    if (text.gameObject.name == "Shop_Costume_Star")
+                    {
+                        text.text = GlobalObject.instance.HoshikuiStarPrice[num2].ToString();
+                    }
+                    if (text.gameObject.name == "Shop_Costume_Money")
+                    {
+                        if (GlobalObject.instance.HoshikuiMoneyPrice[num2] > 0)
+                        {
+                            text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.HoshikuiMoneyPrice [num2]);
+                        }
+                        else
+                        {
+                            text.text = string.Empty;
+                        }
+                    }
+                    if (text.gameObject.name == "Shop_Costume_Jewel")
+                    {
+                        text.gameObject.SetActive(false);
+                    }
+                }
+                // num2 is declared outside the loop and reused, so the click handler needs this
+                // per-row copy. Otherwise every button would see the last value.
+                int hoshikui = num2;
+                Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
+                componentInChildren2.onClick.AddListener(delegate
+                {
+                    this.ConfirmHoshikuiBuying(hoshikui);
+                });
+
+            }
+        }
+
+        // If no kind was unlocked, the list stays empty and the sold-out panel is shown in its
+        // place.
+        if (num3 == 0)
+        {
+            this.ShopItemSoldOutInst.gameObject.SetActive(true);
+        }
+    }
+
+	/// <summary>
+	/// Opens the item shop and fills the list through UpdateShopItem.
+	/// </summary>
+	public void GoItemShop()
+	{
+        this.MenuMode = MenuControl.EMenuMode.eMenuModeShopItem;
+        this.MainMenu.SetActive(true);
+        this.Header.SetActive(true);
+        this.Contents.SetActive(true);
+        this.rightArea.SetActive (false);
+        this.ButtonListMenu.SetActive(false);
+        this.CharaIntroMenu.SetActive(false);
+        this.AreaSelect.SetActive(false);
+        this.StageSelect.SetActive(false);
+        this.CharacterMenu.SetActive(false);
+        this.ItemMenu.SetActive(true);
+        this.PopupWindowMenu.SetActive(false);
+        this.PurchaseCostumeWindowMenu.SetActive(false);
+        this.PurchaseWindowMenu.SetActive(false);
+        this.shopMenuObj.SetActive(false);
+        this.OptionMenu.SetActive(false);
+        this.MenuModel.SetActive(true);
+        this.SelectCostumeModel.SetActive(false);
+        this.AreaButton.interactable = true;
+        this.CharaButton.interactable = true;
+        if (GlobalObject.GetItemCount() > 0)
+        {
+            this.ItemButton.interactable = true;
+        }
+        else
+        {
+            this.ItemButton.interactable = false;
+        }
+        this.OptionButton.interactable = true;
+        this.ShopButton.interactable = true;
+        this.CostumeCastOffButton.gameObject.SetActive(false);
+        this.ShopItemSoldOutInst.gameObject.SetActive(false);
+        this.ShareButton.SetActive(false);
+        this.BackArrow.SetActive(true);
+        this.BackArrow2.SetActive(false);
+        this.NextArrow.SetActive(true);
+        this.JewelObj.SetActive(false);
+        this.MenuTitle.SetText(SystemText.instance.GetText(SystemText.ID.TEXT_021));
+        this.MenuTitle.ActiveButton();
+        // The title button leads from the item shop on to the costume shop.
+        this.MenuTitle.AddListener(delegate
+            {
+                this.OnClickGotoCostumeShopMenu();
+            });
+        GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
+        GameObject[] array2 = array;
+        for (int i = 0; i < array2.Length; i++)
+        {
+            GameObject obj = array2[i];
+            UnityEngine.Object.Destroy(obj);
+        }
+
+		this.UpdateShopItem();
+		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
+		{
+			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
+			this.TutorialFirstShopInst.gameObject.SetActive(true);
+			GlobalObject.SetFlag(4, 1);
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the item list and wires each row's buy button to ConfirmItemBuying.
+	/// </summary>
+	public void UpdateShopItem()
+	{
+		// Clears rows from any earlier listing so that refreshing does not duplicate them. Rows
+		// tagged ScrollPanel in the prefab are assumed.
+		GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
+		GameObject[] array2 = array;
+		for (int i = 0; i < array2.Length; i++)
+		{
+			GameObject obj = array2[i];
+			UnityEngine.Object.Destroy(obj);
+		}
+		// Starts from the stamina cap and adds 3 for every bottle already held. For example, a cap
+		// of 990 with 3 bottles gives 999, which is over 996, so the bottle button gets disabled.
+		int maxStamina = GlobalObject.GainStaminaMax();
+		int adRemoveBuyCount = 0;
+		// Also counts owned ad-removal items, so that item can be shown as already bought.
+		for (int i = 0; i < GlobalObject.gItemInventoryMax; i++)
+		{
+			if (GlobalObject.gItemInventory[i] == GlobalObject.instance.ItemBottleID)
+			{
+				maxStamina += 3;
+			}
+			if (GlobalObject.gItemInventory[i] == GlobalObject.instance.ItemAdRemoveID)
+			{
+				adRemoveBuyCount++;
+			}
+		}
+		
+		// Price arrays are indexed from 0, while item IDs compare as index + 1 below. Hence the
+		// comparisons against ItemBottleID - 1 and ItemAdRemoveID - 1.
+		for (int j = 0; j < (int)(GlobalObject.instance.ItemIDMax - 1); j++)
+		{
+			// Items with a price of 0 are not offered, so they get no row.
+			if (GlobalObject.instance.ItemPrice[j] != 0)
+			{
+				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+				rectTransform.SetParent(this.MenuContent, false);
+				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
+				RectTransform[] array3 = componentsInChildren;
+				for (int k = 0; k < array3.Length; k++)
+				{
+					RectTransform rectTransform2 = array3[k];
+					// The prefab's item-shop section is the only one kept active for these rows.
+					if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop_Costume")
+					{
+						rectTransform2.gameObject.SetActive(false);
+					}
+					else if (rectTransform2.gameObject.name == "Shop")
+					{
+						rectTransform2.gameObject.SetActive(true);
+					}
+				}
+				Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
+				Image[] array4 = componentsInChildren2;
+				for (int l = 0; l < array4.Length; l++)
+				{
+					Image image = array4[l];
+					if (image.gameObject.name == "ShopItemImage")
+					{
+						image.sprite = this.ItemSelectIcon[j];
+					}
+					if (image.gameObject.name == "PanelCountBG")
+					{
+						image.gameObject.SetActive(false);
+					}
+					if (image.gameObject.name == "JewelMark")
+					{
+						image.gameObject.SetActive(false);
+					}
+				}
+				Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
+				Text[] array5 = componentsInChildren3;
+				for (int m = 0; m < array5.Length; m++)
+				{
+					Text text = array5[m];
+					if (text.gameObject.name == "ShopItemName")
+					{
+						text.text = GlobalObject.instance.ItemName[j];
+					}
+					if (text.gameObject.name == "ShopItemCommentary")
+					{
+						text.text = GlobalObject.instance.ItemDesc[j];
+					}
+					if (text.gameObject.name == "Money")
+					{
+						text.text = string.Format(SystemText.instance.GetText(SystemText.ID.TEXT_046), GlobalObject.instance.ItemPrice[j]);
+					}
+					if (text.gameObject.name == "Jewel")
+					{
+						text.gameObject.SetActive (false);
+					}
+				}
+				// Disables buying a bottle once another one would push stamina past the threshold.
+				// Also disables ad removal once it is owned or flag 19 is set.
+				if ((j == GlobalObject.instance.ItemBottleID - 1 && maxStamina > 996) || (j == GlobalObject.instance.ItemAdRemoveID - 1 && (adRemoveBuyCount > 0 || GlobalObject.GetFlag(19) != 0)))
+				{
+					Button component = rectTransform.GetComponentInChildren<Button>();
+					if ((bool)component)
+					{
+						component.interactable = false;
+					}
+				}
+				// In C# a for-loop variable is shared across iterations, so j is copied to give
+				// each button its own item index.
+				int item = j;
+				Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
+				componentInChildren2.onClick.AddListener(delegate
+				{
+					this.ConfirmItemBuying(item);
+				});
+			}
+		}
+	
+	}
+
+	/// <summary>
+	/// Opens the costume shop and fills the list through UpdateShopCostume.
+	/// </summary>
+	public void GoCostumeShop()
+	{
+		this.MenuMode = MenuControl.EMenuMode.eMenuModeShopCostume;
+		this.MainMenu.SetActive(true);
+		this.Header.SetActive(true);
+		this.Contents.SetActive(true);
+		this.rightArea.SetActive (false);
+		this.ButtonListMenu.SetActive(false);
+		this.CharaIntroMenu.SetActive(false);
+		this.AreaSelect.SetActive(false);
+		this.StageSelect.SetActive(false);
+		this.CharacterMenu.SetActive(false);
+		this.ItemMenu.SetActive(true);
+		this.PopupWindowMenu.SetActive(false);
+		this.PurchaseCostumeWindowMenu.SetActive(false);
+		this.shopMenuObj.SetActive(false);
+		this.OptionMenu.SetActive(false);
+		this.MenuModel.SetActive(true);
+		this.SelectCostumeModel.SetActive(false);
+		this.AreaButton.interactable = true;
+		this.CharaButton.interactable = true;
+		if (GlobalObject.GetItemCount() > 0)
+		{
+			this.ItemButton.interactable = true;
+		}
+		else
+		{
+			this.ItemButton.interactable = false;
+		}
+		this.OptionButton.interactable = true;
+		this.ShopButton.interactable = true;
+		this.CostumeCastOffButton.gameObject.SetActive(false);
+		this.ShopItemSoldOutInst.gameObject.SetActive(false);
+		this.ShareButton.SetActive(false);
+        this.BackArrow.SetActive(true);
+        this.BackArrow2.SetActive(false);
+        this.NextArrow.SetActive(true);
+		this.MenuTitle.SetText(SystemText.instance.GetText(SystemText.ID.TEXT_022));
+		this.MenuTitle.ActiveButton();
+        // The title button leads from the costume shop back to the character shop.
+        this.MenuTitle.AddListener(delegate
+        {
+            this.OnClickGotoCharacterShopMenu();
+        });
+		this.UpdateShopCostume();
+		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
+		{
+			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
+			this.TutorialFirstShopInst.gameObject.SetActive(true);
+			GlobalObject.SetFlag(4, 1);
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the costume list from unlocked suits and wires each row's buy button to
+	/// ConfirmCostumeBuying.
+	/// </summary>
+	public void UpdateShopCostume()
+	{
+		// Removes the previous listing before rebuilding it.
+		GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
+		GameObject[] array2 = array;
+		for (int i = 0; i < array2.Length; i++)
+		{
+			GameObject obj = array2[i];
+			UnityEngine.Object.Destroy(obj);
+		}
+		List<int> list = new List<int>();
+		List<int> list2 = new List<int>();
+        
+        list2.AddRange(GlobalObject.instance.CostumeSuitID);
+		// Same ordering scheme as the character shop. Each condition pair adds the half-clear
+		// costume first and then the all-clear costume, starting from the last table entry.
+		for (int j = GlobalObject.instance.CostumeGetConditionsAriaHalfClear.Length - 1; j >= 0; j--)
+		{
+			int num = list2.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaHalfClear[j]);
+			if (num >= 0)
+			{
+				list.Add(num);
+			}
+			num = list2.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaAllClear[j]);
+			if (num >= 0)
+			{
+				list.Add(num);
+			}
+		}
+		int num2;
+		// Unlike the character shop, costumes the conditions leave out are appended in descending
+		// order. For example, with 4 kinds and [2] from the conditions, the order is [2, 3, 1, 0].
+		for (int k = GlobalObject.gCostumeSuitKindMax - 1; k >= 0; k--)
+		{
+			num2 = list.FindIndex((int pos) => pos == k);
+			if (num2 == -1)
+			{
+				list.Add(k);
+			}
+		}
+		int num3 = 0;
+		for (int l = 0; l < GlobalObject.gCostumeSuitKindMax; l++)
+		{
+			num2 = list[l];
+			if (GlobalObject.gGetCostumeSuit[num2] == 1)
+			{
+				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+				rectTransform.SetParent(this.MenuContent, false);
+				num3++;
+				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
+				RectTransform[] array3 = componentsInChildren;
+				for (int m = 0; m < array3.Length; m++)
+				{
+					RectTransform rectTransform2 = array3[m];
+					if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop")
+					{
+						rectTransform2.gameObject.SetActive(false);
+					}
+					else if(rectTransform2.gameObject.name == "Shop_Costume")
+					{
+						rectTransform2.gameObject.SetActive(true);
+					}
+				}
+				Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
+				Image[] array4 = componentsInChildren2;
+				for (int n = 0; n < array4.Length; n++)
+				{
+					Image image = array4[n];
+					// The index is checked against the icon array, so a costume without an icon
+					// keeps the prefab's default sprite.
+					if (image.gameObject.name == "Shop_Costume_Image" && num2 < CostumeSuitSelectIcon.Length)
+					{
+						image.sprite = this.CostumeSuitSelectIcon[num2];
+					}
+					if (image.gameObject.name == "PanelCountBG")
+					{
+						image.gameObject.SetActive(false);
+					}
+				}
+				Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
+				Text[] array5 = componentsInChildren3;
+				for (int num4 = 0; num4 < array5.Length; num4++)
+				{
+					Text text = array5[num4];
+					if (text.gameObject.name == "Shop_Costume_Name")
+					{
+						text.text = GlobalObject.instance.CostumeSuitName[num2];
+					}
+					if (text.gameObject.name == "Shop_Costume_Star")
+					{
+						text.text = GlobalObject.instance.CostumeSuitStarPrice[num2].ToString();
+					}
+					if (text.gameObject.name == "Shop_Costume_Money")
+					{
+						// A money price of 0 or less leaves the money label blank, so the item is
+						// shown with its star price only.
+						if (GlobalObject.instance.CostumeSuitMoneyPrice[num2] > 0)
+						{
+							text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.CostumeSuitMoneyPrice [num2]);
+						}
+						else
+						{
+							text.text = string.Empty;
+						}
+					}
+					if (text.gameObject.name == "Shop_Costume_Jewel")
+					{
+						text.gameObject.SetActive(false);
+					}
+					// The "or" separator only appears when there is a money price to show next to
+					// the star price.
+					if(text.gameObject.name == "Shop_Costume_or")
+					{
+						if (GlobalObject.instance.CostumeSuitMoneyPrice[num2] > 0)
+						{
+							text.text = "or";
+						}
+						else
+						{
+							text.text = string.Empty;
+						}
+					}
+				}
+				// The per-row copy keeps each button bound to its own costume, because num2 is
+				// shared across iterations.
+				int costume = num2;
+				Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
+				componentInChildren2.onClick.AddListener(delegate
+				{
+					this.ConfirmCostumeBuying(costume);
+				});
+			}
+		}
+		
+		if (num3 == 0)
+		{
+			this.ShopItemSoldOutInst.gameObject.SetActive(true);
+		}
+	}
+
+	/// <summary>
+	/// Opens the jewel shop, clears the stage stars, and fills the list through UpdateShopJewel.
+	/// </summary>
+	public void GoJewelShop()
+	{
+        this.MenuMode = MenuControl.EMenuMode.eMenuModeShopJewel;
+        this.MainMenu.SetActive(true);
+        this.Header.SetActive(true);
+        this.Contents.SetActive(true);
+        this.rightArea.SetActive (false);
+        this.ButtonListMenu.SetActive(false);
+        this.CharaIntroMenu.SetActive(false);
+        this.AreaSelect.SetActive(false);
+        this.StageSelect.SetActive(false);
+        this.CharacterMenu.SetActive(false);
+        this.ItemMenu.SetActive(true);
+        this.PopupWindowMenu.SetActive(false);
+        this.PurchaseCostumeWindowMenu.SetActive(false);
+        this.PurchaseWindowMenu.SetActive(false);
+        this.shopMenuObj.SetActive(false);
+        this.OptionMenu.SetActive(false);
+        this.MenuModel.SetActive(true);
+        this.SelectCostumeModel.SetActive(false);
+        this.AreaButton.interactable = true;
+        this.CharaButton.interactable = true;
+        if (GlobalObject.GetItemCount() > 0)
+        {
+            this.ItemButton.interactable = true;
+        }
+        else
+        {
+            this.ItemButton.interactable = false;
+        }
+        this.OptionButton.interactable = true;
+        this.ShopButton.interactable = true;
+        this.CostumeCastOffButton.gameObject.SetActive(false);
+        this.ShopItemSoldOutInst.gameObject.SetActive(false);
+        this.ShareButton.SetActive(false);
+        this.BackArrow.SetActive(true);
+        this.BackArrow2.SetActive(false);
+        this.NextArrow.SetActive(true);
+        this.MenuTitle.SetText(SystemText.instance.GetText(SystemText.ID.TEXT_023));
+        this.MenuTitle.ActiveButton();
+        // The jewel shop's title button also leads to the character shop.
+        this.MenuTitle.AddListener(delegate
+        {
+            this.OnClickGotoCharacterShopMenu();
+        });
+        GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
+        GameObject[] array2 = array;
+        for (int i = 0; i < array2.Length; i++)
+        {
+            GameObject obj = array2[i];
+            UnityEngine.Object.Destroy(obj);
+        }
+        this.UpdateShopJewel();
+	}
+}
