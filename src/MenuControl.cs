@@ -7,32 +7,6 @@ using UnityEngine.Purchasing;
 public partial class MenuControl : MonoBehaviour {
 	public static MenuControl instance;
 
-	public enum EMenuMode{
-		eMenuModeAreaSelect = 0,
-		eMenuModeStageSelect,
-		eMenuModeCharacterMenu,
-		eMenuModeItemMenu,
-		eMenuModeOptionMenu,
-		eMenuModeCreditsViewer,
-		eMenuModeNewsInformation,
-		eMenuModeTradeLawViewer,
-		eMenuModeCharacterIntoroduce,
-		eMenuModeShopCharacter,
-		eMenuModeShopItem,
-		eMenuModeShopCostume,
-		eMenuModeShopJewel,
-		eMenuModeCharacterSelect,
-		eMenuModeCostumeSelect,
-		eMenuModePlayerProfile,
-		eMenuModePlayingManual,
-		eMenuModeSoundSettingMenu,
-		eMenuModeRestorePerchasing,
-		eMenuModeNoticeSettingMenu,
-		eMenuModeClearPresentMenu,
-		eMenuModeUpdateInformationMenu,
-		eMenuModeShopMenu,
-	};
-
 	private int ButtonListPageNum = 8; // 固定値
 
 	public EMenuMode MenuMode = EMenuMode.eMenuModeAreaSelect;
@@ -299,9 +273,9 @@ public partial class MenuControl : MonoBehaviour {
 		TradeLawMenuInst.gameObject.SetActive(false);
 		PushNoticeMenuInst = Instantiate(PushNoticeMenu) as RectTransform;
 		PushNoticeMenuInst.SetParent(MenuContentRoot, false);
-		PushNoticeMenuInst.gameObject.SetActive(false);
 		Button button0 = PushNoticeMenuInst.GetComponentInChildren<Button>();
 		button0.onClick.AddListener(()=> OnClickSaveLocalNotice());
+		PushNoticeMenuInst.gameObject.SetActive(false);
 
 		ClearPresentMenuInst = Instantiate(ClearPresentMenu) as RectTransform;
 		ClearPresentMenuInst.SetParent(MenuContentRoot, false);
@@ -432,6 +406,9 @@ public partial class MenuControl : MonoBehaviour {
 			case EMenuMode.eMenuModeUpdateInformationMenu:
 				GoOptionMenu();
 				break;
+			case EMenuMode.eMenuModePlayerProfileCloseUp:
+				GoPlayerProfile();
+				break;
 			case EMenuMode.eMenuModePlayingManual:
 				if(PlayingManualPage == 0)
 					GoOptionMenu();
@@ -467,6 +444,8 @@ public partial class MenuControl : MonoBehaviour {
 		AreaSelect.SetActive(true);
 		StageSelect.SetActive(false);
 		CharacterMenu.SetActive(false);
+		ItemMenu.SetActive(false);
+		shopMenuObj.SetActive(false);
 		OptionMenu.SetActive(false);
 		ProfileMenu.SetActive(false);
 		PlayingMenu.SetActive(false);

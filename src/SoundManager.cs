@@ -32,6 +32,9 @@ public class SoundManager : MonoBehaviour
 
     public static SoundManager instance;
 
+    // Sound effect numbers for PlaySE, which plays SE 0..3: SE_007 is the OK sound (SE 0), SE_008 the pause sound.
+    public enum ESEID { SE_007, SE_008 }
+
     private AudioSource[] soundData;
 
     private int bgmNum;
