@@ -9,8 +9,9 @@ public static class Build
 {
 	public static GameObject NewObject(string name, Transform parent = null, params Type[] components)
 	{
-		GameObject go = new GameObject(name, components);
+		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
+		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}
 
