@@ -142,6 +142,7 @@ public partial class MenuControl : MonoBehaviour {
 		if (this.CommonWindowInst != null)
 		{
 			// Close any open common window so it does not stay over the new screen.
+			IsCommonWindow = false;
 			Destroy(this.CommonWindowInst.gameObject);
 		}
 
@@ -340,6 +341,7 @@ public partial class MenuControl : MonoBehaviour {
 		if (this.CommonWindowInst != null)
 		{
 			// Close any open common window before showing the news screen.
+			IsCommonWindow = false;
 			Destroy(this.CommonWindowInst.gameObject);
 		}
 

@@ -36,6 +36,7 @@ public partial class MenuControl : MonoBehaviour {
 		UpdateInformationInst.gameObject.SetActive(false);
 		RestorePerchasingMenuInst.gameObject.SetActive(true);
 		if (CommonWindowInst != null) {
+			IsCommonWindow = false;
 			Destroy (CommonWindowInst.gameObject);
 		}
 
@@ -91,6 +92,7 @@ public partial class MenuControl : MonoBehaviour {
 		UpdateInformationInst.gameObject.SetActive(false);
 		RestorePerchasingMenuInst.gameObject.SetActive(false);
 		if (CommonWindowInst != null) {
+			IsCommonWindow = false;
 			Destroy (CommonWindowInst.gameObject);
 		}
 
