@@ -420,6 +420,10 @@ public class GameResult : MonoBehaviour {
 				
 			}
 			SoundManager.instance.PlaySE(MenuControl.ESEID.OK1);	
+			// The gift character and costume stay pending while their pop-up shows, for the take-along
+			// and wear buttons; they are cleared as that pop-up closes.
+			if (resultState == EGameResultState.eHoshikuiGet) getHoshikuiKind = 0;
+			if (resultState == EGameResultState.eCostumeGet) getCostumeKind = -1;
 			resultState = ChangeResultDisplay();
 			if (resultState == EGameResultState.eResult) {
 				
@@ -580,7 +584,8 @@ public class GameResult : MonoBehaviour {
 	/// Shows the next pending reward pop-up and returns its state, in a fixed order: character,
 	/// purchasable character, costume, purchasable costume, gift item, area bonus stars,
 	/// after-clear bonus stars, 6-area present, 10-area present. Each branch clears its own pending
-	/// value, so calling this repeatedly walks through the queue until eResult.
+	/// value (the gift character and costume are cleared by OnClickGotoAreaSelect as their pop-up
+	/// closes), so calling this repeatedly walks through the queue until eResult.
 	/// </summary>
 	public EGameResultState ChangeResultDisplay() {
 
@@ -593,9 +598,6 @@ public class GameResult : MonoBehaviour {
 			HoshikuiIcon.sprite = CharaSelectIcon[getHoshikuiKind];
 			HoshikuiNameText.text = GlobalObject.instance.HoshikuiName[getHoshikuiKind];
 			HoshikuiDescText.text = GlobalObject.instance.HoshikuiDesc[getHoshikuiKind];
-			// Clearing the pending value is what keeps the same pop-up from showing twice on the
-			// next call.
-			getHoshikuiKind = 0;
 			return resultState;
 		}else if (purchaseHoshikuiKind  > 0 ) {
 			sound02.PlayOneShot(sound02.clip);
@@ -612,7 +614,6 @@ public class GameResult : MonoBehaviour {
 			ChangeMode(resultState);
 			CostumeIcon1.sprite = CostumeSuitSelectIcon[getCostumeKind];
 			CostumeNameText1.text = GlobalObject.instance.CostumeSuitName[getCostumeKind];
-			getCostumeKind = -1;
 			return resultState;
 		}else if (purchaseCostumeKind >= 0) {
 			sound02.PlayOneShot(sound02.clip);

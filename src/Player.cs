@@ -199,9 +199,6 @@ public class Player : MonoBehaviour
         }
         PauseWindow = GameUIInst.transform.FindChild("PauseWnd").gameObject;
 
-        //ウィンドウを閉じる
-        PauseWindow.SetActive(false);
-
         //PauseWindow登録
         Button[] WindowButtons = PauseWindow.GetComponentsInChildren<Button>();
         int i = 0;
@@ -213,6 +210,9 @@ public class Player : MonoBehaviour
             wb.onClick.AddListener(() => OnClickPauseWindowButton(j));
             i++;
         }
+
+        //ウィンドウを閉じる
+        PauseWindow.SetActive(false);
         CanvasRoot = GameUIInst.GetComponent<RectTransform>();
 
         // 広告追加
