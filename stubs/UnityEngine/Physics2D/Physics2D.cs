@@ -11,6 +11,7 @@ namespace UnityEngine
 		static readonly Vector2 Gravity = new Vector2(0f, -9.81f);
 		const float Skin = 0.01f;   // bodies this close count as touching
 		const float Eps = 0.0001f;
+		const float Friction = 0.4f;
 
 		struct Box
 		{
@@ -86,7 +87,12 @@ namespace UnityEngine
 				if (dx != v.x * dt) v.x = 0f;
 				t.position += new Vector3(dx, 0f, 0f);
 				float dy = Sweep(own, others, v.y * dt, false);
-				if (dy != v.y * dt) v.y = 0f;
+				if (dy != v.y * dt)
+				{
+					// Resting on a solid below: the default material's friction (0.4) slows the sliding.
+					if (v.y < 0f) v.x = Math.Sign(v.x) * Math.Max(0f, Math.Abs(v.x) - Friction * -Gravity.y * body.gravityScale * dt);
+					v.y = 0f;
+				}
 				t.position += new Vector3(0f, dy, 0f);
 				body.velocity = v;
 			}
