@@ -213,7 +213,8 @@ public static class MenuScene
 		mc.NextArrow = B("NextArrow", main).gameObject;
 		mc.ShareButton = B("ShareButton", main).gameObject;
 		mc.CostumeCastOffButton = B("CostumeCastOffButton", main);
-		mc.rightArea = Go("rightArea", main);
+		mc.CostumeCastOffButton.gameObject.SetActive(false);
+		mc.rightArea = Go("rightArea", main, false);
 		mc.MenuModel = Model("MenuModel", main);
 		mc.MenuModel.AddComponent<MainMenuCharaTouch>().anim = mc.MenuModel.transform.Find("Model").GetComponent<Animator>();
 		BonusDisplayControl bonus = mc.MenuModel.AddComponent<BonusDisplayControl>();
@@ -227,7 +228,7 @@ public static class MenuScene
 		Transform contents = mc.Contents.transform;
 		mc.AreaSelect = Go("AreaSelect", contents);
 		mc.AreaSelect.AddComponent<ScrollButtonList>();
-		mc.StageSelect = Go("StageSelect", contents);
+		mc.StageSelect = Go("StageSelect", contents, false);
 		mc.CharacterMenu = Go("CharacterMenu", contents);
 		mc.ItemMenu = Go("ItemMenu", contents);
 		mc.ShopMenu = Go("ShopMenu", contents);
@@ -236,18 +237,19 @@ public static class MenuScene
 		mc.MenuContent = Build.NewUi("MenuContent", contents);
 		mc.ScrollButtonXPower = 40;
 
-		mc.ButtonListMenu = Go("ButtonListMenu", contents);
+		// Active at load (Start collects its Images); under the costume model, which every screen but the lists hides.
+		mc.ButtonListMenu = Go("ButtonListMenu", mc.SelectCostumeModel.transform);
 		for (int i = 0; i < 8; i++)
 		{
 			Transform slot = Build.NewUi("Slot" + i, mc.ButtonListMenu.transform);
 			Transform wrap = Build.NewImage("wrap", slot).transform;
 			Build.NewImage("CharaImg", wrap);
 			Build.NewImage("MyFavaridStar", wrap);
-			T("CharaName", slot);
+			T("CharaName", wrap);
 		}
 		mc.MenuPageText = T("MenuPageText", mc.ButtonListMenu.transform);
 
-		mc.CharaIntroMenu = Go("CharaIntroMenu", contents);
+		mc.CharaIntroMenu = Go("CharaIntroMenu", contents, false);
 		Transform intro = mc.CharaIntroMenu.transform;
 		foreach (string n in new[] { "BackGround", "Dummy_Chara", "Chara", "CharaSelectInfoStar" }) Build.NewImage(n, intro);
 		mc.CharInfoPageText = T("CharInfoPageText", intro);
@@ -264,7 +266,7 @@ public static class MenuScene
 		mc.PresentMenuButton = B("PresentMenuButton", mc.OptionMenu.transform).GetComponent<RectTransform>();
 		mc.PresentMenuButton.gameObject.SetActive(false);
 
-		mc.ProfileMenu = Go("ProfileMenu", contents);
+		mc.ProfileMenu = Go("ProfileMenu", contents, false);
 		Transform prof = mc.ProfileMenu.transform;
 		mc.ProfHoshikuiNameText = T("ProfHoshikuiNameText", prof);
 		mc.ProfCostumeNameText = T("ProfCostumeNameText", prof);
@@ -276,13 +278,13 @@ public static class MenuScene
 		mc.ProfPlayingCountText = T("ProfPlayingCountText", prof);
 		mc.ProfileCloseUpMenu = Go("ProfileCloseUpMenu", contents, false);
 
-		mc.PlayingMenu = Go("PlayingMenu", contents);
-		mc.PlayingMenuPage = Go("PlayingMenuPage", mc.PlayingMenu.transform);
+		mc.PlayingMenu = Go("PlayingMenu", contents, false);
+		mc.PlayingMenuPage = Go("PlayingMenuPage", mc.PlayingMenu.transform, false);
 		mc.PlayingMenuPageText = T("PlayingMenuPageText", mc.PlayingMenuPage.transform);
 		mc.PlayingManual = new GameObject[18];
-		for (int i = 0; i < 18; i++) mc.PlayingManual[i] = Build.NewText("PlayingManual", mc.PlayingMenu.transform, "あそびかた " + i).gameObject;
+		for (int i = 0; i < 18; i++) (mc.PlayingManual[i] = Build.NewText("PlayingManual", mc.PlayingMenu.transform, "あそびかた " + i).gameObject).SetActive(false);
 
-		mc.SoundSettingMenu = Go("SoundSettingMenu", contents);
+		mc.SoundSettingMenu = Go("SoundSettingMenu", contents, false);
 		mc.VolumeBGMSetting = Build.NewSlider("VolumeBGMSetting", mc.SoundSettingMenu.transform);
 		mc.VolumeBGMSetting.onValueChanged.AddPersistent(mc, "OnChangeSliderBGMVolume");
 		mc.VolumeSESetting = Build.NewSlider("VolumeSESetting", mc.SoundSettingMenu.transform);
@@ -351,7 +353,8 @@ public static class MenuScene
 		mc.CostumeSelectIcon = Build.NewSprites("CostumeSelectIcon", GlobalObject.gCostumeKindMax);
 		mc.CostumeSuitSelectIcon = Build.NewSprites("CostumeSuitSelectIcon", GlobalObject.gCostumeSuitKindMax);
 		mc.ItemSelectIcon = Build.NewSprites("ItemSelectIcon", data.ItemIDMax);
-		Build.FillBlanks(mc, main);
+		// Blanks for fields no code shows go in StageSelect, which every Go* hides.
+		Build.FillBlanks(mc, mc.StageSelect.transform);
 
 		GameObject daily = Build.NewObject("DailyBonusControl", canvas, typeof(RectTransform));
 		DailyBonusControl dailyControl = daily.AddComponent<DailyBonusControl>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -175,31 +176,18 @@ public class GlobalObjectTests : IDisposable
 	}
 
 	[Fact]
-	public void PurchaseGrantsOnlyPaidProductsAndSaves()
+	public void RestoreGrantsEachPaidKindByItsIdAndEnds()
 	{
-		GlobalObject.gPurchaseID = "hk_jpn_character_008_jalveren_hoshikui";
-		GlobalObject.instance.PurchaseProduct();
-		Assert.Equal(3, GlobalObject.GetFlag(17));
-		Engine.Frame();
-		Assert.Equal(2, GlobalObject.GetFlag(17));
-		Assert.Equal(0, GlobalObject.gGetHoshikui[7]);
-		StoreAccount.MarkPaid(GlobalObject.gPurchaseID);
-		GlobalObject.instance.PurchaseProduct();
-		Engine.Frame();
-		Assert.Equal(1, GlobalObject.GetFlag(17));
-		Open();
-		Assert.Equal(2, GlobalObject.gGetHoshikui[7]);
-	}
-
-	[Fact]
-	public void RestoreGrantsPaidNonConsumablesAndEnds()
-	{
-		StoreAccount.MarkPaid("hk_jpn_costume_003_jalveren_hoshikui");
+		foreach (string id in new[] { "character_008", "costume_003", "bottling_003", "cookie_002", "starcandy_005", "adremove_001", "jewel_0030" })
+			StoreAccount.MarkPaid("hk_jpn_" + id + "_app");
 		GlobalObject.instance.RestorePurchase();
 		Assert.Equal(3, GlobalObject.GetFlag(17));
 		Engine.Frame();
 		Assert.Equal(1, GlobalObject.GetFlag(17));
+		Assert.Equal(2, GlobalObject.gGetHoshikui[7]);
 		Assert.Equal(2, GlobalObject.gGetCostumeSuit[2]);
 		Assert.Equal(2, GlobalObject.gGetCostume[4]);
+		Assert.Equal(new[] { 3, 4, 5, 8 }, GlobalObject.gItemInventory.Where(i => i > 0).OrderBy(i => i));
+		Assert.Equal(30, GlobalObject.GainJewel(0));
 	}
 }

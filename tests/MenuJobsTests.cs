@@ -9,25 +9,16 @@ using UnityEngine.UI;
 using Xunit;
 
 // The Menu jobs (J05-J19, J03's Menu part), started as `dotnet run --project host` starts them.
-public class MenuJobsTests : IDisposable
+public class MenuJobsTests : JobTests
 {
 	const long Day = 24L * 60 * 60 * 1000;
-	readonly List<string> log = new List<string>();
-	readonly Action<string> output = Engine.Output;
 	long moved;
 
-	public MenuJobsTests()
-	{
-		Engine.Output = line => log.Add(line);
-		Play.Start();
-	}
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		GlobalObject.SetAdditionalTime(-moved);
 		StoreAccount.Clear();
-		Engine.Output = output;
-		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]"));
+		base.Dispose();
 	}
 
 	void Move(long ms)
@@ -118,6 +109,9 @@ public class MenuJobsTests : IDisposable
 		Assert.Single(Shown("StageSelectArea2(Clone)"));
 		Play.Type("tap ButtonObj");
 		Assert.Equal("エリア1:Area 1", Text("Text"));
+		Play.Type("scene Retry", "call RetryNo.OnClick", "wait 0.1");
+		Assert.Equal(new[] { "3", "1", "0", "0", "0", "0" }, Texts("StageStarGetStarNum"));
+		Assert.Empty(new[] { "CharaName", "CharInfoNameText", "ProfHoshikuiNameText", "PlayingManual", "CostumeCastOffButton" }.SelectMany(Shown));
 	}
 
 	[Fact]
@@ -127,7 +121,7 @@ public class MenuJobsTests : IDisposable
 		Play.Type("call MenuControl.OnClickGoStageSelect 1", "tap StageButton2", "wait 0.5");
 		Assert.Equal(7, GlobalObject.GainStamina(0));
 		Play.Type("wait 0.6");
-		Assert.Contains("[Scene] 01_2", log);
+		Assert.Contains("[Scene] 01_2", Play.Log);
 		Reopen();
 		Assert.Equal(6, GlobalObject.GainStamina(0));
 		GlobalObject.SetStamina(0);
@@ -263,14 +257,16 @@ public class MenuJobsTests : IDisposable
 	{
 		Menu();
 		Play.Type("call MenuControl.OnClickGotoItemShopMenu", "tap Shop 0", "tap PerchaseWinButtonBUY", "wait 0.1");
-		Assert.Contains("[Store] purchase hk_jpn_starcandy_001_jalveren_hoshikui", log);
+		Assert.StartsWith("hk_jpn_starcandy_001_", GlobalObject.gPurchaseID);
+		Assert.Contains("[Store] purchase " + GlobalObject.gPurchaseID, Play.Log);
 		Assert.Equal(Sys(SystemText.ID.TEXT_055), Text("CommonMesText"));
 		Assert.Equal(0, GlobalObject.GetItemCount());
-		StoreAccount.MarkPaid("hk_jpn_character_009_jalveren_hoshikui");
-		Play.Type("tap CommonWindowButton", "call MenuControl.OnClickGotoCharacterShopMenu", "tap Shop_Costume", "tap ShopCosPopupBuyButton", "wait 0.1");
+		Play.Type("tap CommonWindowButton", "call MenuControl.OnClickGotoCharacterShopMenu", "tap Shop_Costume");
+		StoreAccount.MarkPaid(GlobalObject.gPurchaseID);
+		Play.Type("tap ShopCosPopupBuyButton", "wait 0.1");
 		Assert.Equal(string.Format(Sys(SystemText.ID.TEXT_053), "Character 9"), Text("CommonMesText"));
 		Assert.Equal(2, GlobalObject.gGetHoshikui[8]);
-		StoreAccount.MarkPaid("hk_jpn_costume_006_jalveren_hoshikui");
+		StoreAccount.MarkPaid("hk_jpn_costume_006_app");
 		Play.Type("call MenuControl.OnClickGotoRestorePerchasing", "tap RestoreWndYesButton", "wait 0.1");
 		Assert.Equal(MenuControl.EMenuMode.eMenuModeOptionMenu, Play.Find<MenuControl>().MenuMode);
 		Assert.Equal(Sys(SystemText.ID.TEXT_052), Text("CommonMesText"));
@@ -307,7 +303,7 @@ public class MenuJobsTests : IDisposable
 		Play.Type("call MenuControl.OnClickGotoPresentMenu");
 		Assert.Equal(new[] { "PresentPage01", "ReviewPresent05" }, new[] { 1, 2, 3, 4, 5 }.Select(i => "PresentPage0" + i).Append("ReviewPresent05").Where(n => Shown(n).Any()));
 		Play.Type("tap ReviewButton");
-		Assert.Contains("[OpenURL] " + GlobalObject.instance.ReviewUrlAndroid, log);
+		Assert.Contains("[OpenURL] " + GlobalObject.instance.ReviewUrlAndroid, Play.Log);
 		Assert.Single(Shown("PresentPage05"));
 		Reopen();
 		Assert.Equal(0.25f, GlobalObject.gBGMVolume);
@@ -327,7 +323,7 @@ public class MenuJobsTests : IDisposable
 		Play.Type("call MenuControl.OnClickGotoPlayerProfileMenu", "call MenuControl.OnClickShare", "wait 0.5");
 		string file = Path.Combine(Application.persistentDataPath, "screenshot.png");
 		Assert.True(new FileInfo(file).Length > 0);
-		Assert.Contains(log, l => l.StartsWith("[Share] " + Sys(SystemText.ID.TEXT_062)) && l.EndsWith(file));
+		Assert.Contains(Play.Log, l => l.StartsWith("[Share] " + Sys(SystemText.ID.TEXT_062)) && l.EndsWith(file));
 	}
 
 	[Fact]
@@ -413,7 +409,7 @@ public class MenuJobsTests : IDisposable
 			Assert.False(step[1] == "AreaSelect" && (menu.ItemMenu.activeSelf || menu.ShopMenu.activeSelf));
 		}
 		Play.Type("call MenuControl.OnClickReturnPrevious", "wait 0.1");
-		Assert.Equal("[Scene] Title", log.Last(l => l.StartsWith("[Scene]")));
+		Assert.Equal("[Scene] Title", Play.Log.Last(l => l.StartsWith("[Scene]")));
 	}
 
 	[Fact]

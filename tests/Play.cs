@@ -1,16 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 // Starts the program as `dotnet run --project host` does, with its saved data in a fresh folder.
 static class Play
 {
 	public static string DataPath;
+	// What the program printed, a line each.
+	public static List<string> Log;
 
 	public static void Start()
 	{
 		DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+		Log = new List<string>();
+		Engine.Output = Log.Add;
 		Host.Setup();
 		Host.Start();
 	}
@@ -24,5 +30,19 @@ static class Play
 	public static T Find<T>() where T : Component
 	{
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+}
+
+// A job test: the program starts afresh, and no job passes while the game's code logged an exception.
+public abstract class JobTests : IDisposable
+{
+	protected JobTests()
+	{
+		Play.Start();
+	}
+
+	public virtual void Dispose()
+	{
+		Assert.DoesNotContain(Play.Log, l => l.StartsWith("[Exception]"));
 	}
 }

@@ -7,24 +7,10 @@ using Xunit;
 using State = Player.EGameState;
 
 // The stage jobs (J22-J28, J31, J03's stage part), started from the Menu as `dotnet run --project host` starts them.
-public class StageJobsTests : IDisposable
+public class StageJobsTests : JobTests
 {
 	const long Day = 24L * 60 * 60 * 1000;
-	readonly List<string> log = new List<string>();
-	readonly Action<string> output = Engine.Output;
 	Player player;
-
-	public StageJobsTests()
-	{
-		Engine.Output = line => log.Add(line);
-		Play.Start();
-	}
-
-	public void Dispose()
-	{
-		Engine.Output = output;
-		Assert.DoesNotContain(log, l => l.StartsWith("[Exception]"));
-	}
 
 	// Past the opening and the Menu's first-time windows into stage n of area 1; tutorialSeen: flag 1 done.
 	void Stage(int n, bool tutorialSeen = true)
@@ -100,7 +86,7 @@ public class StageJobsTests : IDisposable
 		ToGoal();
 		Assert.Equal(State.eStageClear, player.getStatus());
 		Assert.Equal(6, GlobalObject.GetScore(0, 0));
-		Assert.Contains("[Scene] Result", log);
+		Assert.Contains("[Scene] Result", Play.Log);
 		Assert.Equal(1, GlobalObject.gPlayingTimes);
 	}
 
@@ -190,7 +176,7 @@ public class StageJobsTests : IDisposable
 		Assert.Empty(Shown("PauseWnd"));
 		Assert.True(X > x);
 		Play.Type("tap PauseButton", "tap RetryButton", "wait 0.1");
-		Assert.Equal(2, log.Count(l => l == "[Scene] 01_1"));
+		Assert.Equal(2, Play.Log.Count(l => l == "[Scene] 01_1"));
 		Assert.Equal(5, GlobalObject.GainStamina(0));
 		Host.Start();
 		Assert.Equal(5, GlobalObject.GainStamina(0));
@@ -214,7 +200,7 @@ public class StageJobsTests : IDisposable
 		Play.Type("tap StaminaOutVideoButton");
 		Assert.Equal(GlobalObject.instance.RewardedAdStamina, GlobalObject.GainStamina(0));
 		Play.Type("tap RetryOk", "wait 0.1");
-		Assert.Equal(2, log.Count(l => l == "[Scene] 01_1"));
+		Assert.Equal(2, Play.Log.Count(l => l == "[Scene] 01_1"));
 		Assert.Null(Play.Find<RetryGame>());
 		Host.Start();
 		Assert.Equal(GlobalObject.instance.RewardedAdStamina - 1, GlobalObject.GainStamina(0));
@@ -242,7 +228,7 @@ public class StageJobsTests : IDisposable
 		Play.Type("tap NextButton");
 		Assert.Equal(GlobalObject.instance.ItemName[5], Text("ItemNameText1"));
 		Play.Type("tap NextButton", "tap PresentUrlButton");
-		Assert.Contains("[OpenURL] " + GlobalObject.instance.Area6ClearPresentGetUrl, log);
+		Assert.Contains("[OpenURL] " + GlobalObject.instance.Area6ClearPresentGetUrl, Play.Log);
 		Play.Type("tap PresentNextButton");
 		Assert.Equal(SystemText.instance.GetText(SystemText.ID.TEXT_009), Text("CommonMesText"));
 		Play.Type("tap CommonWindowButton");
@@ -254,7 +240,7 @@ public class StageJobsTests : IDisposable
 		Assert.True(Object("AchieveAnime").GetComponent<Animator>().GetBool("Play"));
 		Play.Type("tap NextButton", "wait 0.1");
 		Assert.Equal(MenuControl.EMenuMode.eMenuModeStageSelect, GlobalObject.gGameScene);
-		Assert.Equal(2, log.Count(l => l == "[Scene] Menu"));
+		Assert.Equal(2, Play.Log.Count(l => l == "[Scene] Menu"));
 		Host.Start();
 		Assert.Equal(12, GlobalObject.gGetHoshiNumberTotal);
 		Assert.Equal(new[] { 4, 4 }, GlobalObject.gArea.Take(2));
@@ -268,7 +254,7 @@ public class StageJobsTests : IDisposable
 		Stage(1);
 		ToGoal();
 		Play.Type("wait 0.5", "tap RetryButton", "wait 0.1");
-		Assert.Equal(2, log.Count(l => l == "[Scene] 01_1"));
+		Assert.Equal(2, Play.Log.Count(l => l == "[Scene] 01_1"));
 		Assert.Equal(5, GlobalObject.GainStamina(0));
 		Assert.Null(Play.Find<GameResult>());
 	}
@@ -305,7 +291,7 @@ public class StageJobsTests : IDisposable
 		GlobalObject.gGetHoshiNumberTotal = 42;
 		Play.Type("key Escape");
 		Assert.True(Engine.QuitRequested);
-		Assert.Contains("[Quit]", log);
+		Assert.Contains("[Quit]", Play.Log);
 		Host.Start();
 		Assert.Equal(42, GlobalObject.gGetHoshiNumberTotal);
 	}

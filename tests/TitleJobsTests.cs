@@ -8,17 +8,14 @@ using Mode = MenuControl.EMenuMode;
 
 // The jobs that start at the title: start, credits/news, quit, the opening, the debug and trade-law scenes,
 // saved progress and sound.
-public class TitleJobsTests
+public class TitleJobsTests : JobTests
 {
 	// What `screen` prints, one line each.
 	static List<string> Screen()
 	{
-		List<string> lines = new List<string>();
-		Action<string> output = Engine.Output;
-		Engine.Output = lines.Add;
-		try { Play.Type("screen"); }
-		finally { Engine.Output = output; }
-		return lines;
+		int n = Play.Log.Count;
+		Play.Type("screen");
+		return Play.Log.GetRange(n + 1, Play.Log.Count - n - 1);
 	}
 
 	static AudioSource Source(string name)
@@ -39,7 +36,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J01_StartGame_FirstRunPlaysTheOpening_LaterOpensTheMenu()
 	{
-		Play.Start();
 		Assert.Contains("VerText: " + GlobalObject.instance.DrawVersion, Screen());
 		Play.Type("call TitleScene.OnClickGameStart");
 		Assert.NotNull(Play.Find<EventPageScroll>());
@@ -56,7 +52,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J02_CreditsAndNews_OpenInTheMenu_AndBackReturnsToTitle()
 	{
-		Play.Start();
 		Play.Type("call TitleScene.OnClickGotoCredits");
 		Assert.NotNull(Play.Find<EventPageScroll>()); // the first run shows the opening instead
 		Play.Type("scene Title", "call TitleScene.OnClickGotoCredits", "wait 0.1");
@@ -72,7 +67,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J03_BackKeyOnTitle_AsksFirst_ThenSavesAndQuits()
 	{
-		Play.Start();
 		Play.Type("key Escape");
 		Assert.Contains("QuitMesText: ゲームを終了しますか？", Screen());
 		Play.Type("tap QuitNoButton");
@@ -93,7 +87,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J04_Opening_PagesThroughToTheMenu_AndAReplayReturnsToOptions()
 	{
-		Play.Start();
 		Play.Type("call TitleScene.OnClickGameStart", "tap NextPageButton", "wait 2");
 		Assert.Contains("Subtitling: オープニング 1/4", Screen()); // the page button waits 0.5 s
 		PageThroughOpening();
@@ -108,7 +101,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J20_DebugMenu_TogglesProgress_ChangesValues_AndResets()
 	{
-		Play.Start();
 		Play.Type("scene DebugMenu", "tap Area2", "tap Stage3");
 		Assert.Equal(1, GlobalObject.gArea[1]);
 		Assert.Equal(Color.cyan, GameObject.Find("Area2").GetComponent<Button>().colors.normalColor);
@@ -136,7 +128,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J21_TradeLaw_ReturnsToOptions_AndTheBackKeySavesAndQuits()
 	{
-		Play.Start();
 		Play.Type("scene TradeLaw", "call TradeLaw.OnClickQuit", "wait 0.1");
 		Assert.Equal(Mode.eMenuModeOptionMenu, MenuMode());
 		Play.Type("scene TradeLaw", "key Escape");
@@ -147,7 +138,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J29_Progress_SurvivesQuitAndStart_WithStaminaRecoveredMeanwhile()
 	{
-		Play.Start();
 		GlobalObject.gGetHoshiNumberTotal = 500;
 		GlobalObject.SetFlag(0, 1);
 		GlobalObject.SetFlag(3, 1);
@@ -179,7 +169,6 @@ public class TitleJobsTests
 	[Fact]
 	public void J30_Sound_BgmPerScene_AndEffectsAtTheSetVolumes()
 	{
-		Play.Start();
 		Play.Type("call TitleScene.OnClickGameStart");
 		Assert.True(Source("BGM2").isPlaying);
 		Assert.Same(SoundManager.instance.SEData[0], Source("SE0").lastOneShot);

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType
-	{
-		Consumable,
-		NonConsumable
-	}
-
 	public enum PurchaseProcessingResult
 	{
 		Complete,
@@ -39,7 +33,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id;
-		public ProductType type;
 	}
 
 	public class Product
@@ -89,17 +82,9 @@ namespace UnityEngine.Purchasing
 
 	public class ConfigurationBuilder
 	{
-		internal List<Product> products = new List<Product>();
-
 		public static ConfigurationBuilder Instance(StandardPurchasingModule module)
 		{
 			return new ConfigurationBuilder();
-		}
-
-		public ConfigurationBuilder AddProduct(string id, ProductType type)
-		{
-			products.Add(new Product { definition = new ProductDefinition { id = id, type = type } });
-			return this;
 		}
 	}
 
@@ -107,7 +92,7 @@ namespace UnityEngine.Purchasing
 	{
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			Store store = new Store { listener = listener, products = new List<Product>(builder.products) };
+			Store store = new Store { listener = listener };
 			listener.OnInitialized(store, store);
 		}
 	}
@@ -132,24 +117,21 @@ namespace UnityEngine.Purchasing
 	class Store : IStoreController, IExtensionProvider, IGooglePlayStoreExtensions
 	{
 		public IStoreListener listener;
-		public List<Product> products;
 
 		public T GetExtension<T>() where T : IStoreExtension
 		{
 			return this is T extension ? extension : default(T);
 		}
 
+		// A paid product is delivered once; a restore delivers the paid products not yet delivered.
 		public void InitiatePurchase(string productId)
 		{
 			Engine.Output("[Store] purchase " + productId);
 			Engine.NextFrame(() =>
 			{
-				Product product = products.Find(p => p.definition.id == productId);
-				bool added = product != null;
-				if (!added) product = new Product { definition = new ProductDefinition { id = productId, type = ProductType.Consumable } };
-				if (StoreAccount.paid.Contains(productId))
+				Product product = new Product { definition = new ProductDefinition { id = productId } };
+				if (StoreAccount.paid.Remove(productId))
 				{
-					if (!added || product.definition.type == ProductType.Consumable) StoreAccount.paid.Remove(productId);
 					listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 				}
 				else
@@ -165,10 +147,10 @@ namespace UnityEngine.Purchasing
 			Engine.Output("[Store] restore");
 			Engine.NextFrame(() =>
 			{
-				foreach (Product product in products)
+				foreach (string id in new List<string>(StoreAccount.paid))
 				{
-					if (product.definition.type == ProductType.NonConsumable && StoreAccount.paid.Contains(product.definition.id))
-						listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+					StoreAccount.paid.Remove(id);
+					listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = new Product { definition = new ProductDefinition { id = id } } });
 				}
 				callback(true);
 			});
