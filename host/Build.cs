@@ -101,7 +101,9 @@ public static class Build
 		if (CommonWindow != null) return;
 		CommonWindow = NewPrefab("CommonWindow");
 		NewText("CommonMesText", CommonWindow);
-		NewButton("CommonWindowButton", CommonWindow, "OK");
+		// The window's own CloseWindow clears GlobalObject.bIsWindow as it closes (MenuControl.7.cs, first stage clear).
+		CloseWindow close = CommonWindow.gameObject.AddComponent<CloseWindow>();
+		NewButton("CommonWindowButton", CommonWindow, "OK").onClick.AddPersistent(close, "OnClickCloseWindow");
 		StaminaOutWindow = NewPrefab("StaminaOutWindow");
 		NewText("StaminaOutText", StaminaOutWindow, "スタミナがありません");
 		NewButton("StaminaOutVideoButton", StaminaOutWindow, "動画を見る");

@@ -389,6 +389,12 @@ public class MenuJobsTests : JobTests
 		Assert.Single(Shown("TutorialFirstGetCostume(Clone)"));
 		Play.Type("tap CloseButton", "call MenuControl.OnClickGoStageSelect 1", "wait 3");
 		Assert.Empty(Shown("CloseButton"));
+		GlobalObject.SetFlag(10, 1);
+		GlobalObject.SetFlag(24, 1);
+		Play.Type("call MenuControl.OnClickGoStageSelect 1", "wait 3");
+		Assert.Equal(Sys(SystemText.ID.TEXT_058), Text("CommonMesText"));
+		Play.Type("tap CommonWindowButton", "wait 3");
+		Assert.Single(Shown("TutorialFirstAfterAreaClear(Clone)"));
 	}
 
 	[Fact]
