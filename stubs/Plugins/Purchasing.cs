@@ -7,27 +7,16 @@ namespace UnityEngine.Purchasing
 {
 	public enum PurchaseProcessingResult
 	{
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
+		PaymentDeclined
 	}
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
 	}
 
 	public class ProductDefinition

@@ -1,5 +1,4 @@
 // Stands in for the Unity engine's Component, Behaviour and MonoBehaviour (coroutines, Invoke).
-using System;
 using System.Collections;
 using System.Reflection;
 
@@ -14,17 +13,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
 		public bool CompareTag(string tag) { return owner.tag == tag; }
 
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 	}
 
 	public class Behaviour : Component
@@ -59,9 +53,7 @@ namespace UnityEngine
 				return null;
 			}
 			IEnumerator e = (IEnumerator)Engine.Call(this, m, value);
-			Coroutine c = StartCoroutine(e);
-			if (c != null) c.methodName = methodName;
-			return c;
+			return StartCoroutine(e);
 		}
 
 		public void StopCoroutine(Coroutine routine)
@@ -69,37 +61,9 @@ namespace UnityEngine
 			if (routine != null && ReferenceEquals(routine.owner, this)) Engine.Stop(routine);
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (ReferenceEquals(c.owner, this) && c.routine == routine) Engine.Stop(c);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (ReferenceEquals(c.owner, this) && c.methodName == methodName) Engine.Stop(c);
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines.ToArray())
-				if (ReferenceEquals(c.owner, this)) Engine.Stop(c);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time });
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this));
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method == methodName);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's Object base class, its static helpers, and the plain asset types.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -53,8 +52,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object copy = Engine.Clone(original);
@@ -92,8 +89,6 @@ namespace UnityEngine
 	public class Sprite : Object { }
 
 	public class AudioClip : Object { }
-
-	public class Texture : Object { }
 
 	public class Mesh : Object { }
 

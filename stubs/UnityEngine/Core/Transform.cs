@@ -46,8 +46,6 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			for (Transform t = p; t != null; t = t.parentRef)

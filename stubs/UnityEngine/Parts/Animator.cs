@@ -18,7 +18,6 @@ namespace UnityEngine
 		Dictionary<int, string> states = new Dictionary<int, string>();
 
 		public void SetTrigger(string name) { bools[name] = true; }
-		public void ResetTrigger(string name) { bools[name] = false; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public void SetInteger(string name, int value) { ints[name] = value; }
@@ -27,12 +26,6 @@ namespace UnityEngine
 		{
 			bool v;
 			return bools.TryGetValue(name, out v) && v;
-		}
-
-		public float GetFloat(string name)
-		{
-			float v;
-			return floats.TryGetValue(name, out v) ? v : 0f;
 		}
 
 		public int GetInteger(string name)

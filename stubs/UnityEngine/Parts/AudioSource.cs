@@ -24,10 +24,5 @@ namespace UnityEngine
 		{
 			lastOneShot = clip;
 		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			lastOneShot = clip;
-		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		MinMaxCurve emissionRate = new MinMaxCurve(10f);
 
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 
 		// A handle bound to its system: setting a copy's members changes the system.
 		public EmissionModule emission { get { return new EmissionModule(this); } }
@@ -37,8 +36,6 @@ namespace UnityEngine
 			public float constant;
 
 			public MinMaxCurve(float constant) { this.constant = constant; }
-
-			public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
 		}
 	}
 }

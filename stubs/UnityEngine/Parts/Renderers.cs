@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
 		public Material sharedMaterial;
 		bool ownMaterial;
 
@@ -19,11 +18,6 @@ namespace UnityEngine
 					ownMaterial = true;
 				}
 				return sharedMaterial;
-			}
-			set
-			{
-				sharedMaterial = value;
-				ownMaterial = true;
 			}
 		}
 	}

@@ -79,11 +79,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
-		}
 	}
 
 	public struct LayerMask

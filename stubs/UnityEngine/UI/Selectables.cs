@@ -14,13 +14,11 @@ namespace UnityEngine.UI
 	{
 		public bool interactable = true;
 		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white };
-		Image targetImage;
 
-		// The Image that shows the control: the one set, else the one on the same object.
+		// The Image that shows the control: the one on the same object.
 		public Image image
 		{
-			get { return targetImage != null ? targetImage : GetComponent<Image>(); }
-			set { targetImage = value; }
+			get { return GetComponent<Image>(); }
 		}
 	}
 

@@ -78,7 +78,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke()
 		{
 			foreach (UnityAction a in RunPersistent(false, null)) a();
@@ -87,8 +86,6 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> a in RunPersistent(true, arg0)) a(arg0);
