@@ -91,6 +91,12 @@ public static class Build
 		}
 	}
 
+	// Sets a private inspector field ([SerializeField]) of c, as the scene did.
+	public static void SetField(Component c, string field, object value)
+	{
+		c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c, value);
+	}
+
 	// The message window: Text "CommonMesText" and one close button.
 	public static RectTransform CommonWindow;
 	// The stamina-out window; its buttons in order: rewarded video, items, item shop, close.

@@ -163,11 +163,6 @@ public static class StageScenes
 		return w;
 	}
 
-	static void Set(object c, string field, object value)
-	{
-		c.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(c, value);
-	}
-
 	static Text Txt(GameObject window, string name)
 	{
 		return window.transform.Find(name).GetComponent<Text>();
@@ -204,14 +199,14 @@ public static class StageScenes
 		CallAnimators call = achieve.GetComponent<CallAnimators>();
 		call.animators = new[] { r.Hoshikui.GetComponent<Animator>() };
 		call.callData = new[] { new CallAnimators.CallData { CallName = "Play" } };
-		Set(gauge, "scoreSlider", Build.NewSlider("ScoreSlider", gauge.transform));
-		Set(gauge, "AchieveAnime", achieve.GetComponent<Animator>());
-		Set(gauge, "ScoreText", Build.NewText("ScoreText", gauge.transform));
-		Set(gauge, "TargetScoreText", Build.NewText("TargetScoreText", gauge.transform));
-		Set(gauge, "HighScoreText", Build.NewText("HighScoreText", gauge.transform));
+		Build.SetField(gauge, "scoreSlider", Build.NewSlider("ScoreSlider", gauge.transform));
+		Build.SetField(gauge, "AchieveAnime", achieve.GetComponent<Animator>());
+		Build.SetField(gauge, "ScoreText", Build.NewText("ScoreText", gauge.transform));
+		Build.SetField(gauge, "TargetScoreText", Build.NewText("TargetScoreText", gauge.transform));
+		Build.SetField(gauge, "HighScoreText", Build.NewText("HighScoreText", gauge.transform));
 		AudioSource gaugeUp = gauge.gameObject.AddComponent<AudioSource>();
 		gaugeUp.clip = new AudioClip { name = "GaugeUpSE" };
-		Set(gauge, "gaugeUpSound", gaugeUp);
+		Build.SetField(gauge, "gaugeUpSound", gaugeUp);
 		r.resultAnimation = gauge;
 
 		r.HoshikuiGetWindow = Window("HoshikuiGetWindow", canvas, r, "HoshikuiNameText", "HoshikuiDescText", "HoshikuiArrivalReasonText");

@@ -1,5 +1,4 @@
 // The small scenes: Title (with the persistent GameData and SoundManager), the opening "OP", DebugMenu and TradeLaw.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,11 +23,6 @@ public static class TitleScenes
 		Engine.RegisterScene("OP", Opening);
 		Engine.RegisterScene("DebugMenu", DebugMenuScene);
 		Engine.RegisterScene("TradeLaw", TradeLawScene);
-	}
-
-	static void Set(object c, string field, object value)
-	{
-		c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
 	}
 
 	// Title: GameData and SoundManager live in this scene; later copies destroy themselves in Awake.
@@ -58,8 +52,8 @@ public static class TitleScenes
 		EventPageScroll scroll = Build.NewUi("EventPage", canvas).gameObject.AddComponent<EventPageScroll>();
 		Text subtitle = Build.NewText("Subtitling", canvas);
 		subtitle.gameObject.AddComponent<Animator>();
-		Set(scroll, "Subtitling", subtitle);
-		Set(scroll, "EventTextStr", OpeningPages);
+		Build.SetField(scroll, "Subtitling", subtitle);
+		Build.SetField(scroll, "EventTextStr", OpeningPages);
 		scroll.nextScene = "Menu";
 		Button next = Build.NewButton("NextPageButton", canvas);
 		next.gameObject.AddComponent<TimeIntervalButton>().StopButton = next;
