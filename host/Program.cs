@@ -103,9 +103,7 @@ public static class Host
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 			.FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == n);
 		if (m == null) { Print("error: no method " + w[1] + " with " + n + " argument(s)"); return; }
-		object[] args = n == 0 ? null : new object[] { Convert.ChangeType(w[2], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-		try { m.Invoke(c, args); }
-		catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		Engine.Call(c, m, n == 0 ? null : Convert.ChangeType(w[2], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture));
 		Engine.Frame();
 	}
 

@@ -65,8 +65,7 @@ namespace UnityEngine
 
 		public static GameObject NewPrefab(string name, params Type[] components)
 		{
-			bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-			GameObject go = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+			GameObject go = new GameObject(name);
 			go.asset = true;
 			foreach (Type t in components) go.AddComponent(t);
 			return go;

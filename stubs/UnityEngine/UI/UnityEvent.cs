@@ -14,16 +14,15 @@ namespace UnityEngine.Events
 		{
 			public Object target;
 			public string methodName;
-			public object[] args;
 		}
 
 		List<PersistentCall> persistentCalls = new List<PersistentCall>();
 		protected List<Delegate> listeners = new List<Delegate>();
 
 		// A binding made in the scene (the inspector's list): kept by RemoveAllListeners, copied by Instantiate.
-		public void AddPersistent(Object target, string methodName, params object[] args)
+		public void AddPersistent(Object target, string methodName)
 		{
-			persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, args = args ?? new object[0] });
+			persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
 		}
 
 		public void RemoveAllListeners()
@@ -31,46 +30,27 @@ namespace UnityEngine.Events
 			listeners.Clear();
 		}
 
-		// Persistent calls run first; the caller then runs this snapshot of the runtime listeners.
+		// Persistent calls run first (a method with one parameter gets the event's argument); the caller then runs
+		// this snapshot of the runtime listeners.
 		protected Delegate[] RunPersistent(bool hasArg, object arg)
 		{
 			foreach (PersistentCall call in persistentCalls.ToArray())
 			{
 				if (call.target == null) continue;
-				object[] args = call.args;
-				MethodInfo method = FindMethod(call.target.GetType(), call.methodName, args.Length);
-				if (method == null && hasArg && args.Length == 0)
-				{
-					method = FindMethod(call.target.GetType(), call.methodName, 1);
-					args = new object[] { arg };
-				}
+				MethodInfo method = Engine.FindMethod(call.target.GetType(), call.methodName, 0);
+				if (method == null && hasArg) method = Engine.FindMethod(call.target.GetType(), call.methodName, 1);
 				if (method == null)
 					throw new MissingMethodException(call.target.GetType().Name, call.methodName);
-				method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null, args, null);
+				Engine.Call(call.target, method, arg);
 			}
 			return listeners.ToArray();
-		}
-
-		static MethodInfo FindMethod(Type type, string name, int parameterCount)
-		{
-			for (; type != null; type = type.BaseType)
-			{
-				foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length == parameterCount) return m;
-			}
-			return null;
 		}
 
 		object ICloneableStandIn.CloneFor(Func<Object, Object> remap)
 		{
 			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType());
 			foreach (PersistentCall call in persistentCalls)
-			{
-				object[] args = (object[])call.args.Clone();
-				for (int i = 0; i < args.Length; i++)
-					if (args[i] is Object o) args[i] = remap(o);
-				copy.persistentCalls.Add(new PersistentCall { target = remap(call.target), methodName = call.methodName, args = args });
-			}
+				copy.persistentCalls.Add(new PersistentCall { target = remap(call.target), methodName = call.methodName });
 			return copy;
 		}
 	}
