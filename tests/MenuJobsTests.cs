@@ -11,7 +11,6 @@ using Xunit;
 // The Menu jobs (J05-J19, J03's Menu part), started as `dotnet run --project host` starts them.
 public class MenuJobsTests : JobTests
 {
-	const long Day = 24L * 60 * 60 * 1000;
 	long moved;
 
 	public override void Dispose()
@@ -25,21 +24,6 @@ public class MenuJobsTests : JobTests
 	{
 		GlobalObject.SetAdditionalTime(ms);
 		moved += ms;
-	}
-
-	// Past the opening into the Menu, with today's bonus taken; quiet: the first-time windows seen too.
-	static MenuControl Menu(bool quiet = true)
-	{
-		GlobalObject.SetFlag(0, 1);
-		if (quiet)
-		{
-			foreach (int f in new[] { 3, 4, 5, 7 }) GlobalObject.SetFlag(f, 1);
-			GlobalObject.SetFlag(6, 2);
-			GlobalObject.SetFlag(25, GlobalObject.instance.gGameAppVersion);
-		}
-		GlobalObject.SetFlag(15, (int)((GlobalObject.GetTime() - 10800000) / Day));
-		Play.Type("call TitleScene.OnClickGameStart", "wait 0.1");
-		return Play.Find<MenuControl>();
 	}
 
 	// Quits and starts again on the same saved data.
@@ -79,7 +63,7 @@ public class MenuJobsTests : JobTests
 		for (int s = 0; s < 6; s++) GlobalObject.SetScore(0, s, 9);
 		GlobalObject.gArea[1] = GlobalObject.gArea[2] = GlobalObject.gArea[9] = 1;
 		GlobalObject.SetFlag(13, 2);
-		Menu();
+		Play.Menu();
 		Assert.Equal(new[] { "Area 1", "Area 3" }, Texts("AreaName"));
 		Assert.Equal(new[] { "エリア 1", "エリア 3", "エリア 10" }, Texts("AreaNum"));
 		Assert.Equal(new[] { "Coming soon" }, Texts("ComingSoon"));
@@ -99,7 +83,7 @@ public class MenuJobsTests : JobTests
 		GlobalObject.SetScore(0, 0, 3);
 		GlobalObject.SetScore(0, 1, 1);
 		GlobalObject.gArea[1] = 1;
-		Menu();
+		Play.Menu();
 		Play.Type("tap Area 0");
 		Assert.Equal("エリア1:Area 1", Text("Text"));
 		Assert.Equal(new[] { "3", "1", "0", "0", "0", "0" }, Texts("StageStarGetStarNum"));
@@ -117,7 +101,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J07_StartingAStageSpendsStaminaOrOffersTheStaminaWindow()
 	{
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGoStageSelect 1", "tap StageButton2", "wait 0.5");
 		Assert.Equal(7, GlobalObject.GainStamina(0));
 		Play.Type("wait 0.6");
@@ -125,7 +109,7 @@ public class MenuJobsTests : JobTests
 		Reopen();
 		Assert.Equal(6, GlobalObject.GainStamina(0));
 		GlobalObject.SetStamina(0);
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoStage 1");
 		Assert.Single(Shown("StaminaOutWindow(Clone)"));
 		Assert.False(Shown("StaminaOutItemButton").Single().GetComponent<Button>().interactable);
@@ -141,7 +125,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J08_StaminaRecoversOnTheGameClock()
 	{
-		Menu();
+		Play.Menu();
 		GlobalObject.GainStamina(-3);
 		Play.Type("wait 0.1");
 		Assert.Equal("4", Text("StaminaNowText"));
@@ -150,7 +134,7 @@ public class MenuJobsTests : JobTests
 		Move(600000);
 		Play.Type("wait 0.1");
 		Assert.Equal("5", Text("StaminaNowText"));
-		moved += Day;
+		moved += Play.Day;
 		Play.Type("call MenuControl.OnClickDebugProgressADay");
 		Assert.Equal("7", Text("StaminaNowText"));
 		Assert.Equal("--:--", Text("StaminaTimeNum"));
@@ -160,7 +144,7 @@ public class MenuJobsTests : JobTests
 	public void J09_CharactersArePagedIntroducedTakenAlongAndFavoured()
 	{
 		GlobalObject.gGetHoshikui[2] = 2;
-		MenuControl menu = Menu();
+		MenuControl menu = Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoCharacterMenu", "call MenuControl.OnClickGotoCharacterSelectMenu");
 		Assert.Equal(8, Texts("CharaName").Length);
 		Assert.Equal(" 1/ 2", Text("MenuPageText"));
@@ -185,7 +169,7 @@ public class MenuJobsTests : JobTests
 	public void J10_OnlyOwnedCostumesAreWornAndTheChoiceIsSaved()
 	{
 		GlobalObject.gGetCostume[0] = 2;
-		MenuControl menu = Menu();
+		MenuControl menu = Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoCostumeSelectMenu");
 		Assert.Equal("Costume 1", Texts("CharaName")[0]);
 		Play.Type("call MenuControl.OnClickButtonListButton 1");
@@ -197,7 +181,7 @@ public class MenuJobsTests : JobTests
 		Assert.Same(Resources.LoadAll<Sprite>("Sprites/Costume/Costume101").Single(s => s.name == "cloth_Costume"), cloth.spriteMesh.sprite);
 		Reopen();
 		Assert.Equal(0, GlobalObject.GetCostume());
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickTakeOffCostume");
 		Reopen();
 		Assert.Equal(-1, GlobalObject.GetCostume());
@@ -208,7 +192,7 @@ public class MenuJobsTests : JobTests
 	{
 		foreach (int i in new[] { 0, 3, 4, 6, 6 }) GlobalObject.AddItem(i);
 		GlobalObject.GainStamina(-2);
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoItemMenu");
 		Assert.Equal(new[] { "Star Candy S", "Bottle", "Ad Remover", "Cookie x2" }, Texts("ItemName"));
 		Assert.Equal("×2", Texts("PanelCount")[3]);
@@ -234,7 +218,7 @@ public class MenuJobsTests : JobTests
 	public void J12_BuyingWithStarsGrantsTheEntryAndSaves()
 	{
 		GlobalObject.gGetHoshiNumberTotal = 1000;
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoCharacterShopMenu");
 		Assert.Equal(new[] { "Character 9" }, Texts("Shop_Costume_Name"));
 		Play.Type("tap Shop_Costume");
@@ -255,7 +239,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J13_MoneyPurchasesGoToTheStoreAndRestoreReportsOnTheOptionMenu()
 	{
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoItemShopMenu", "tap Shop 0", "tap PerchaseWinButtonBUY", "wait 0.1");
 		Assert.StartsWith("hk_jpn_starcandy_001_", GlobalObject.gPurchaseID);
 		Assert.Contains("[Store] purchase " + GlobalObject.gPurchaseID, Play.Log);
@@ -281,7 +265,7 @@ public class MenuJobsTests : JobTests
 	{
 		GlobalObject.SetFlag(20, 1);
 		GlobalObject.SetFlag(28, 2);
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoSoundSettingsMenu", "slider VolumeBGMSetting 0.25", "slider VolumeSESetting 0.5",
 			"call MenuControl.OnClickReturnPrevious", "call MenuControl.GoNoticeSettings", "slider PushNoticeSlider1 1",
 			"slider PushNoticeSlider3 1", "tap PushNoticeSaveButton");
@@ -309,7 +293,7 @@ public class MenuJobsTests : JobTests
 		Assert.Equal(0.25f, GlobalObject.gBGMVolume);
 		Assert.Equal(0.5f, GlobalObject.gSEVolume);
 		Assert.Equal(5, GlobalObject.GetFlag(18));
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoOPViewer", "wait 0.6");
 		Assert.Equal(2, GlobalObject.GetFlag(0));
 		for (int i = 0; i < 4; i++) Play.Type("tap NextPageButton", "wait 2");
@@ -319,7 +303,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J15_ShareFromTheProfileSendsAScreenshot()
 	{
-		Menu();
+		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoPlayerProfileMenu", "call MenuControl.OnClickShare", "wait 0.5");
 		string file = Path.Combine(Application.persistentDataPath, "screenshot.png");
 		Assert.True(new FileInfo(file).Length > 0);
@@ -329,19 +313,19 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J16_DailyBonusIsGrantedOncePerDayAndTheStreakRestartsAfterAGap()
 	{
-		Menu();
+		Play.Menu();
 		GlobalObject.SetFlag(15, 0);
 		Play.Type("wait 4.5");
 		Assert.StartsWith("通算デイリーボーナス1日目", Text("DailyBonus_Text_Day"));
 		Assert.Equal(10, GlobalObject.gGetHoshiNumberTotal);
 		Play.Type("tap CloseButton", "wait 1");
 		Assert.Empty(Shown("DailyBonus(Clone)"));
-		moved += Day;
+		moved += Play.Day;
 		Play.Type("call MenuControl.OnClickDebugProgressADay");
 		Assert.StartsWith("通算デイリーボーナス2日目", Text("DailyBonus_Text_Day"));
 		Assert.Equal(30, GlobalObject.gGetHoshiNumberTotal);
 		Assert.Equal(1, GlobalObject.GetItemCount());
-		Move(2 * Day);
+		Move(2 * Play.Day);
 		Play.Type("tap CloseButton", "wait 0.1");
 		Assert.StartsWith("通算デイリーボーナス1日目", Text("DailyBonus_Text_Day"));
 		Reopen();
@@ -352,7 +336,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J17_HeaderShowsTheCookieTheBonusBalloonAndTheStaminaPanel()
 	{
-		MenuControl menu = Menu();
+		MenuControl menu = Play.Menu();
 		RectTransform panel = (RectTransform)Shown("StaminaTimePanel").Single().transform;
 		Play.Type("wait 4");
 		Assert.Equal(0, panel.anchoredPosition.x, 1);
@@ -371,7 +355,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J18_FirstTimeWindowsShowOnceAndCloseWindowAdvancesTheirFlags()
 	{
-		Menu(false);
+		Play.Menu(false);
 		Assert.Single(Shown("TutorialVersionInformation(Clone)"));
 		Play.Type("tap CloseButton");
 		Assert.Single(Shown("TutorialAreaSelection(Clone)"));
@@ -401,7 +385,7 @@ public class MenuJobsTests : JobTests
 	public void J19_BackReturnsEachScreenToItsParent()
 	{
 		GlobalObject.AddItem(0);
-		MenuControl menu = Menu();
+		MenuControl menu = Play.Menu();
 		string[][] steps = {
 			new[] { "OnClickGoStageSelect 1", "AreaSelect" }, new[] { "OnClickGotoItemMenu", "AreaSelect" },
 			new[] { "OnClickGotoShopMenu", "AreaSelect" }, new[] { "OnClickGotoCharacterSelectMenu", "CharacterMenu" },
@@ -421,7 +405,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void J03_BackKeyOpensTheQuitWindow()
 	{
-		Menu();
+		Play.Menu();
 		Play.Type("key Escape", "tap QuitNoButton");
 		Assert.Empty(Shown("QuitWindow(Clone)"));
 		Assert.False(Engine.QuitRequested);

@@ -27,6 +27,23 @@ static class Play
 		foreach (string line in lines) Host.Execute(line);
 	}
 
+	public const long Day = 24L * 60 * 60 * 1000;
+
+	// Past the opening into the Menu, with today's bonus taken; quiet: the first-time windows seen too.
+	public static MenuControl Menu(bool quiet = true)
+	{
+		GlobalObject.SetFlag(0, 1);
+		if (quiet)
+		{
+			foreach (int f in new[] { 3, 4, 5, 7 }) GlobalObject.SetFlag(f, 1);
+			GlobalObject.SetFlag(6, 2);
+			GlobalObject.SetFlag(25, GlobalObject.instance.gGameAppVersion);
+		}
+		GlobalObject.SetFlag(15, (int)((GlobalObject.GetTime() - 10800000) / Day));
+		Type("call TitleScene.OnClickGameStart", "wait 0.1");
+		return Find<MenuControl>();
+	}
+
 	public static T Find<T>() where T : Component
 	{
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));

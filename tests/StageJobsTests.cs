@@ -9,19 +9,14 @@ using State = Player.EGameState;
 // The stage jobs (J22-J28, J31, J03's stage part), started from the Menu as `dotnet run --project host` starts them.
 public class StageJobsTests : JobTests
 {
-	const long Day = 24L * 60 * 60 * 1000;
 	Player player;
 
 	// Past the opening and the Menu's first-time windows into stage n of area 1; tutorialSeen: flag 1 done.
 	void Stage(int n, bool tutorialSeen = true)
 	{
-		GlobalObject.SetFlag(0, 1);
-		foreach (int f in new[] { 3, 4, 5, 7 }) GlobalObject.SetFlag(f, 1);
-		GlobalObject.SetFlag(6, 2);
-		GlobalObject.SetFlag(25, GlobalObject.instance.gGameAppVersion);
-		GlobalObject.SetFlag(15, (int)((GlobalObject.GetTime() - 10800000) / Day));
 		if (tutorialSeen) GlobalObject.SetFlag(1, 4);
-		Play.Type("call TitleScene.OnClickGameStart", "wait 0.1", "call MenuControl.OnClickGoStageSelect 1",
+		Play.Menu();
+		Play.Type("call MenuControl.OnClickGoStageSelect 1",
 			"call MenuControl.OnClickGotoStage " + n, "wait 1.1");
 		player = Play.Find<Player>();
 	}
