@@ -190,8 +190,9 @@ public partial class MenuControl : MonoBehaviour {
                 else
                 {
                     b2.interactable = true;
-                    // Listeners added here are removed in ConfirmHoshikuiBuying2/3; opening the
-                    // window again without passing through those would stack a second listener on
+                    // Listeners added here are removed in ConfirmHoshikuiBuying2/3, or in
+                    // UpdateShopItemDisplay after a money purchase; opening the window again
+                    // without passing through one of those would stack a second listener on
                     // the same button.
                     b2.onClick.AddListener(delegate { ConfirmHoshikuiBuying2(n); });
                 }

@@ -86,7 +86,7 @@ public partial class MenuControl : MonoBehaviour {
 			// フラグ制御
 			IsCommonWindow = true;
 			// 着せ替えの場合は2回目以降のウィンドウ登録を防ぐ為ボタンリスナをすべて削除
-			foreach( Button b in this.PurchaseCostumeWindowMenu.GetComponentsInChildren<Button>() )
+			foreach( Button b in this.PurchaseCostumeWindowMenu.GetComponentsInChildren<Button>(true) )
 			{
 				// Clear the costume popup buttons so the next purchase does not add a second
 				// listener to them.
