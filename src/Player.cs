@@ -396,7 +396,8 @@ public class Player : MonoBehaviour
         int FirstFlag = GlobalObject.GetFlag((int)GlobalObject.EFlag.eFlag_Tutorial1);
 
         //初回起動時はこちらでフラグを立てる
-        if (FirstFlag == 0)
+        // A flag saved at 2 (shown, never closed) is set back to 1, so its panel shows again.
+        if (FirstFlag == 0 || FirstFlag == 2)
         {
             GlobalObject.SetFlag((int)GlobalObject.EFlag.eFlag_Tutorial1, 1);
             FirstFlag = 1;
@@ -404,13 +405,14 @@ public class Player : MonoBehaviour
 
         int StageFirstFlag = GlobalObject.GetFlag((int)GlobalObject.EFlag.eFlag_Tutorial2);
 
-        if (StageFirstFlag == 0)
+        if (StageFirstFlag == 0 || StageFirstFlag == 2)
         {
             int area = GlobalObject.gSelectedArea;
             int stage = GlobalObject.gSelectedStage;
 
             // The last two conditions are identical, so area 2 stage 5 matches either way.
-            if ((area == 1 && stage == 5) ||
+            if (StageFirstFlag == 2 ||
+                (area == 1 && stage == 5) ||
                  (area == 1 && stage == 6) ||
                   (area == 2 && stage == 1) ||
                    (area == 2 && stage == 3) ||
@@ -424,8 +426,9 @@ public class Player : MonoBehaviour
         }
 
         int StageFirstHandFlag = GlobalObject.GetFlag((int)GlobalObject.EFlag.eFlag_Tutorial3);
-        // Tutorial 3 is offered only in area 8, and only until its flag leaves 0.
-        if(StageFirstHandFlag == 0 && GlobalObject.gSelectedArea == 8)
+        // Tutorial 3 is offered only in area 8, and only until its flag leaves 0, or again when
+        // it was saved at 2.
+        if(StageFirstHandFlag == 2 || (StageFirstHandFlag == 0 && GlobalObject.gSelectedArea == 8))
         {
             GlobalObject.SetFlag((int)GlobalObject.EFlag.eFlag_Tutorial3, 1);
             StageFirstHandFlag = 1;

@@ -104,6 +104,21 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
+	public void J23_APanelLeftOpenByAQuitShowsAgainBeforeTheNextStagesTutorial()
+	{
+		Stage(1, tutorialSeen: false);
+		Assert.Single(Shown("Tutorial1(Clone)"));
+		Play.Type("key Escape");
+		Host.Start();
+		Stage(5, tutorialSeen: false);
+		Assert.Single(Shown("Tutorial1(Clone)"));
+		Play.Type("tap TutorialCloseButton", "wait 0.1");
+		Assert.Single(Shown("Tutorial2(Clone)"));
+		Play.Type("tap TutorialCloseButton", "wait 0.1");
+		Assert.Equal(State.eReady, player.getStatus());
+	}
+
+	[Fact]
 	public void J24_StumbleBlockWaterAndSignboards()
 	{
 		Stage(1);
