@@ -237,6 +237,20 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
+	public void J12_ADeclinedMoneyPurchaseLeavesNoStarPurchaseBehindOnThePopup()
+	{
+		GlobalObject.gGetHoshiNumberTotal = 1100;
+		GlobalObject.gGetHoshikui[1] = 1;
+		Play.Menu();
+		Play.Type("call MenuControl.OnClickGotoCharacterShopMenu", "tap Shop_Costume 0", "tap ShopCosPopupBuyButton",
+			"wait 0.1", "tap CommonWindowButton", "tap Shop_Costume 1", "tap ShopCosPopupYesButton", "tap PopupWinButtonOK");
+		Assert.Equal(2, GlobalObject.gGetHoshikui[8]);
+		Assert.Equal(1, GlobalObject.gGetHoshikui[1]);
+		Assert.Equal(300, GlobalObject.gGetHoshiNumberTotal);
+		Assert.Equal(new[] { "Character 2" }, Texts("Shop_Costume_Name"));
+	}
+
+	[Fact]
 	public void J13_MoneyPurchasesGoToTheStoreAndRestoreReportsOnTheOptionMenu()
 	{
 		Play.Menu();
