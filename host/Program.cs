@@ -1,4 +1,5 @@
-// The start: builds the scenes, loads Title and runs the player's commands, one a line (shared/DESIGN.md "The start").
+// The start, in the part of the Unity player: registers every scene's builder and the Resources assets, loads Title,
+// then runs the player's commands from standard input, one a line (the README lists them).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
