@@ -107,9 +107,7 @@ public static class Build
 		if (CommonWindow != null) return;
 		CommonWindow = NewPrefab("CommonWindow");
 		NewText("CommonMesText", CommonWindow);
-		// The window's own CloseWindow clears GlobalObject.bIsWindow as it closes (MenuControl.7.cs, first stage clear).
-		CloseWindow close = CommonWindow.gameObject.AddComponent<CloseWindow>();
-		NewButton("CommonWindowButton", CommonWindow, "OK").onClick.AddPersistent(close, "OnClickCloseWindow");
+		NewButton("CommonWindowButton", CommonWindow, "OK");
 		StaminaOutWindow = NewPrefab("StaminaOutWindow");
 		NewText("StaminaOutText", StaminaOutWindow, "スタミナがありません");
 		NewButton("StaminaOutVideoButton", StaminaOutWindow, "動画を見る");

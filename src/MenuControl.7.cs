@@ -315,10 +315,10 @@ public void OnClickReturnStaminaCHeck( int n )
         }
 
         CommonWindowButton = CommonWindowInst.GetComponentInChildren<Button>();
-        CommonWindowButton.onClick.AddListener(()=>OnClickCloseCommonWindow());
+        CommonWindowButton.onClick.AddListener(()=>{ GlobalObject.instance.bIsWindow = false; OnClickCloseCommonWindow(); });
 
         // Unlike the other CommonWindow messages this one also sets bIsWindow, so the
-        // first-character and costume windows wait until it is closed and bIsWindow is cleared.
+        // first-character and costume windows wait until it is closed, when its button clears bIsWindow.
         IsCommonWindow = true;
         GlobalObject.instance.bIsWindow = true;
 
