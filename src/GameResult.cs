@@ -165,18 +165,18 @@ public class GameResult : MonoBehaviour {
 			getAreaBonusHoshi = GlobalObject.instance.AreaClearGetHoshiBonus[area];
 		}
 		// Reaching gStageClearNum cleared stages unlocks the next area. gArea[area] only ever
-		// rises here, to the count of cleared stages.
-		if (ClearStageNumber >= GlobalObject.gStageClearNum && GlobalObject.gArea[area] < ClearStageNumber && area+1 < GlobalObject.gAreaNum) {
+		// rises here, to the count of cleared stages; the last area stores its count too.
+		if (ClearStageNumber >= GlobalObject.gStageClearNum && GlobalObject.gArea[area] < ClearStageNumber) {
 			Debug.Log ("Area Release Check1");
 			// The story flag is set only on the exact run that first reaches the clear threshold.
-			if(ClearStageNumber == GlobalObject.gStageClearNum && GlobalObject.gArea[area] <= GlobalObject.gStageClearNum - 1){
+			if(ClearStageNumber == GlobalObject.gStageClearNum && GlobalObject.gArea[area] <= GlobalObject.gStageClearNum - 1 && area+1 < GlobalObject.gAreaNum){
 				Debug.Log ("Area Release Check2");
 				GlobalObject.SetFlag(MenuControl.FlagMemory.eStoryDemo13  , GlobalObject.gSelectedArea+1);
 			}
 			GlobalObject.gArea[area] = ClearStageNumber;
 			
 			// 次のエリアが選択できるようになる
-			if (GlobalObject.gArea[area+1] == 0 ) {
+			if (area+1 < GlobalObject.gAreaNum && GlobalObject.gArea[area+1] == 0 ) {
 				GlobalObject.gArea[area+1] = 1;
 			}
 		}
@@ -949,8 +949,9 @@ public class GameResult : MonoBehaviour {
 			yield return null;
 		}
 		// If the file never shows up within five seconds the share is dropped silently, and the
-		// activity indicator started above is left running.
+		// activity indicator started above is stopped.
 		if (latency >= latencyLimit) {
+			Handheld.StopActivityIndicator();
 			yield break;
 		}
 		// ファイル容量チェック

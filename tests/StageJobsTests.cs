@@ -11,12 +11,12 @@ public class StageJobsTests : JobTests
 {
 	Player player;
 
-	// Past the opening and the Menu's first-time windows into stage n of area 1; tutorialSeen: flag 1 done.
-	void Stage(int n, bool tutorialSeen = true)
+	// Past the opening and the Menu's first-time windows into stage n of the area; tutorialSeen: flag 1 done.
+	void Stage(int n, bool tutorialSeen = true, int area = 1)
 	{
 		if (tutorialSeen) GlobalObject.SetFlag(1, 4);
 		Play.Menu();
-		Play.Type("call MenuControl.OnClickGoStageSelect 1",
+		Play.Type("call MenuControl.OnClickGoStageSelect " + area,
 			"call MenuControl.OnClickGotoStage " + n, "wait 1.1");
 		player = Play.Find<Player>();
 	}
@@ -259,6 +259,18 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
+	public void J28_TheLastAreaStoresItsClearCountAndItsPresentIsGiven()
+	{
+		for (int s = 0; s < 3; s++) GlobalObject.SetScore(9, s, 1);
+		for (int a = 6; a < 10; a++) GlobalObject.gArea[a] = a < 9 ? 4 : 1;
+		Stage(4, area: 10);
+		ToGoal();
+		Assert.Equal(4, GlobalObject.gArea[9]);
+		Assert.Equal(1, GlobalObject.GetFlag(MenuControl.FlagMemory.eGetHoshikuiSugarCoated));
+		Assert.Equal(0, GlobalObject.GetFlag(MenuControl.FlagMemory.eStoryDemo13));
+	}
+
+	[Fact]
 	public void J28_RetryFromResultSpendsStaminaAndReloads()
 	{
 		Stage(1);
@@ -280,10 +292,11 @@ public class StageJobsTests : JobTests
 		Play.Type("wait 2");
 		Assert.Equal(offset + 0.02f, back.material.mainTextureOffset.x, 4);
 		ToGoal();
-		Play.Type("call AnimationSoundPlay.SoundPlay", "call UIParticlePlay.ParticlePlay");
+		GlobalObject.gSEVolume = 0.5f;
+		Play.Type("call AnimationSoundPlay.SoundPlay", "call AnimationSoundPlay.SoundPlay", "call UIParticlePlay.ParticlePlay");
 		AudioSource sound = Object("AchieveAnime").GetComponent<AudioSource>();
 		Assert.True(sound.isPlaying);
-		Assert.Equal(GlobalObject.gSEVolume, sound.volume);
+		Assert.Equal(0.5f, sound.volume);
 		Assert.True(Object("AchieveParticle").GetComponent<ParticleSystem>().isPlaying);
 		Play.Find<CallAnimators>().PlayTrigger = true;
 		Play.Type("wait 0.1");
