@@ -284,6 +284,7 @@ public partial class MenuControl : MonoBehaviour {
 
 		// Give up sharing if the file never appeared within the limit.
 		if (latency >= latencyLimit) {
+			Handheld.StopActivityIndicator ();
 			yield break;
 		}
 			

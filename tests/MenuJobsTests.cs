@@ -259,6 +259,12 @@ public class MenuJobsTests : JobTests
 		Assert.Contains("[Store] purchase " + GlobalObject.gPurchaseID, Play.Log);
 		Assert.Equal(Sys(SystemText.ID.TEXT_055), Text("CommonMesText"));
 		Assert.Equal(0, GlobalObject.GetItemCount());
+		// A result window left open by a switch to another screen does not keep the next one from showing.
+		foreach (string screen in new[] { "OnClickGotoPlayerProfileMenu", "OnClickGotoNewsInformation" })
+		{
+			Play.Type("call MenuControl." + screen, "call MenuControl.OnClickGotoItemShopMenu", "tap Shop 0", "tap PerchaseWinButtonBUY", "wait 0.1");
+			Assert.Equal(Sys(SystemText.ID.TEXT_055), Text("CommonMesText"));
+		}
 		Play.Type("tap CommonWindowButton", "call MenuControl.OnClickGotoCharacterShopMenu", "tap Shop_Costume");
 		StoreAccount.MarkPaid(GlobalObject.gPurchaseID);
 		Play.Type("tap ShopCosPopupBuyButton", "wait 0.1");
