@@ -452,6 +452,7 @@ public class DebugMenu : MonoBehaviour
 
 		GlobalObject.gArea[ SelectArea ] = wkPlayStage;
 
+		UpdateAreaMenu();
 		UpdateStageMenu();
 	}
 

@@ -21,6 +21,8 @@ public class GoalEnd : MonoBehaviour
 			if (player.getStatus () == Player.EGameState.eStageClear) {
 				GetComponent<Animator> ().SetTrigger ("Play");
 				StartCoroutine(EndEffect());
+				// Once started, the effect is not started again; the removal coroutine still runs.
+				enabled = false;
 			}
 		}
 	}

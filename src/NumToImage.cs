@@ -22,6 +22,11 @@ public class NumToImage : MonoBehaviour {
     /// </summary>
     public void SetUp(int Num)
     {
+        // With no sprites yet, as while the component is set up in the editor, there is nothing to show.
+        if (NumberImages.Length == 0)
+        {
+            return;
+        }
         if (Num >= NumberImages.Length)
         {
             Number = NumberImages.Length - 1;

@@ -541,8 +541,7 @@ public class Player : MonoBehaviour
         }
 
         // The jump particle emission rate is saved in Start and then zeroed; this restores it
-        // while airborne. The else branch zeroes it again on the next frame, so while in the air
-        // emission switches on and off every other frame.
+        // while airborne, and the else branch zeroes it again once the player is no longer airborne.
         if (false == JumpEffectIsPlay)
         {
             if (gameState == EGameState.eJumpUp || gameState == EGameState.eHighJumpUp || gameState == EGameState.eJumpDown)
@@ -552,7 +551,7 @@ public class Player : MonoBehaviour
                 JumpEffectIsPlay = true;
             }
         }
-        else if (true == JumpEffectIsPlay)
+        else if (true == JumpEffectIsPlay && gameState != EGameState.eJumpUp && gameState != EGameState.eHighJumpUp && gameState != EGameState.eJumpDown)
         {
             ParticleSystem.EmissionModule emis = jumpEffect.emission;
             ParticleSystem.MinMaxCurve minMax = new ParticleSystem.MinMaxCurve(0);
@@ -666,6 +665,10 @@ public class Player : MonoBehaviour
                     FallCount = 0;
                 }
                 FallCount++;
+            }
+            else
+            {
+                FallCount = 0;
             }
         }
         //走るアニメーション(ゴール後)
@@ -1069,6 +1072,7 @@ public class Player : MonoBehaviour
                                     // のけぞり状態に移行
                                     gameState = EGameState.eKnockBack;
                                     knockBackCount = stumbleCount;
+                                    knockBackTime = Time.time;
                                     // 仰け反りパラメータ
                                     float spd = moveSpeed + moveSpeedPower;
                                     // Stall knockback in water uses 0.25, weaker than the 0.65

@@ -23,7 +23,7 @@ public class ScrollButtonList : ScrollRect
     public override void OnEndDrag(PointerEventData eventData)
     {
         // Drags shorter than MAX_DISTANCE, 80 screen pixels, are sent as a click to the button hit
-        // at press time.
+        // at press time, or to the button that holds the hit object, such as its label.
         base.OnEndDrag(eventData);
 
         //ドラッグ開始位置からの距離を算出
@@ -36,7 +36,7 @@ public class ScrollButtonList : ScrollRect
             var buttonObj = eventData.pointerPressRaycast.gameObject;
 
             //タップしたのがボタンならPressを実行
-            var button = buttonObj.GetComponent<Button>();
+            var button = buttonObj.GetComponentInParent<Button>();
             // Only an interactable Button is clicked; other objects are ignored.
             if (button != null && button.interactable)
             {

@@ -126,6 +126,18 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		// Self first, then each parent up to the root; an inactive object finds nothing.
+		public T GetComponentInParent<T>()
+		{
+			if (!activeInHierarchy) return default(T);
+			for (Transform t = transformRef; t != null; t = t.parentRef)
+			{
+				T found = t.gameObject.GetComponent<T>();
+				if (found != null) return found;
+			}
+			return default(T);
+		}
+
 		static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
 		{
 			foreach (Component c in go.components)
