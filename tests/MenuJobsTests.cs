@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Anima2D;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -75,6 +76,13 @@ public class MenuJobsTests : JobTests
 		Assert.Single(Shown("NoImplementedWindow(Clone)"));
 		Play.Type("tap NoImplementedCloseButton");
 		Assert.Empty(Shown("NoImplementedWindow(Clone)"));
+		// A short drag that starts on a row's label is the tap on that row.
+		ScrollButtonList list = Play.Find<ScrollButtonList>();
+		var drag = new PointerEventData { pointerPressRaycast = new RaycastResult { gameObject = Shown("AreaName").First() } };
+		list.OnBeginDrag(drag);
+		drag.position = new Vector2(30, 0);
+		list.OnEndDrag(drag);
+		Assert.Equal("エリア1:Area 1", Text("Text"));
 	}
 
 	[Fact]
