@@ -33,11 +33,6 @@ public class MenuJobsTests : JobTests
 		Host.Start();
 	}
 
-	static IEnumerable<GameObject> Shown(string name)
-	{
-		return Engine.SceneObjects().Where(go => go.activeInHierarchy && go.name == name);
-	}
-
 	static string[] Texts(string name)
 	{
 		return Shown(name).Select(go => go.GetComponent<Text>()).Where(t => t.enabled).Select(t => t.text).ToArray();

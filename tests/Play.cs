@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -61,5 +62,11 @@ public abstract class JobTests : IDisposable
 	public virtual void Dispose()
 	{
 		Assert.DoesNotContain(Play.Log, l => l.StartsWith("[Exception]"));
+	}
+
+	// The active scene objects of that name.
+	protected static IEnumerable<GameObject> Shown(string name)
+	{
+		return Engine.SceneObjects().Where(go => go.activeInHierarchy && go.name == name);
 	}
 }

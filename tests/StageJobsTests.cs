@@ -41,11 +41,6 @@ public class StageJobsTests : JobTests
 		Until(() => Play.Find<GameResult>() != null);
 	}
 
-	static IEnumerable<GameObject> Shown(string name)
-	{
-		return Engine.SceneObjects().Where(go => go.activeInHierarchy && go.name == name);
-	}
-
 	static string Text(string name)
 	{
 		return Shown(name).Select(go => go.GetComponent<Text>().text).SingleOrDefault();
