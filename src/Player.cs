@@ -542,16 +542,17 @@ public class Player : MonoBehaviour
 
         // The jump particle emission rate is saved in Start and then zeroed; this restores it
         // while airborne, and the else branch zeroes it again once the player is no longer airborne.
+        bool airborne = gameState == EGameState.eJumpUp || gameState == EGameState.eHighJumpUp || gameState == EGameState.eJumpDown;
         if (false == JumpEffectIsPlay)
         {
-            if (gameState == EGameState.eJumpUp || gameState == EGameState.eHighJumpUp || gameState == EGameState.eJumpDown)
+            if (airborne)
             {
                 ParticleSystem.EmissionModule emis = jumpEffect.emission;
                 emis.rate = jumpEffectEmissionRate;
                 JumpEffectIsPlay = true;
             }
         }
-        else if (true == JumpEffectIsPlay && gameState != EGameState.eJumpUp && gameState != EGameState.eHighJumpUp && gameState != EGameState.eJumpDown)
+        else if (true == JumpEffectIsPlay && !airborne)
         {
             ParticleSystem.EmissionModule emis = jumpEffect.emission;
             ParticleSystem.MinMaxCurve minMax = new ParticleSystem.MinMaxCurve(0);
