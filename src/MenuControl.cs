@@ -262,26 +262,26 @@ public partial class MenuControl : MonoBehaviour {
 		MenuList = ItemMenu.GetComponentsInChildren<RectTransform>();
 
 		// Other menu Prefab instance
-		CreditsMenuInst = Instantiate(CreditMenu) as RectTransform;
+		CreditsMenuInst = Instantiate(CreditMenu);
 		CreditsMenuInst.SetParent(MenuContentRoot, false);
 		CreditsMenuInst.gameObject.SetActive(false);
-		NewsMenuInst = Instantiate(NewsMenu) as RectTransform;
+		NewsMenuInst = Instantiate(NewsMenu);
 		NewsMenuInst.SetParent(MenuContentRoot, false);
 		NewsMenuInst.gameObject.SetActive(false);
-		TradeLawMenuInst = Instantiate(TradeLawMenu) as RectTransform;
+		TradeLawMenuInst = Instantiate(TradeLawMenu);
 		TradeLawMenuInst.SetParent(MenuContentRoot, false);
 		TradeLawMenuInst.gameObject.SetActive(false);
-		PushNoticeMenuInst = Instantiate(PushNoticeMenu) as RectTransform;
+		PushNoticeMenuInst = Instantiate(PushNoticeMenu);
 		PushNoticeMenuInst.SetParent(MenuContentRoot, false);
 		Button button0 = PushNoticeMenuInst.GetComponentInChildren<Button>();
 		button0.onClick.AddListener(()=> OnClickSaveLocalNotice());
 		PushNoticeMenuInst.gameObject.SetActive(false);
 
-		ClearPresentMenuInst = Instantiate(ClearPresentMenu) as RectTransform;
+		ClearPresentMenuInst = Instantiate(ClearPresentMenu);
 		ClearPresentMenuInst.SetParent(MenuContentRoot, false);
 		ClearPresentMenuInst.gameObject.SetActive(false);
 
-		RestorePerchasingMenuInst = Instantiate(RestorePerchasingMenu) as RectTransform;
+		RestorePerchasingMenuInst = Instantiate(RestorePerchasingMenu);
 		RestorePerchasingMenuInst.SetParent(CanvasRoot, false);
 		Button[] buttons = RestorePerchasingMenuInst.GetComponentsInChildren<Button>();
 		foreach(Button b in buttons)
@@ -294,13 +294,13 @@ public partial class MenuControl : MonoBehaviour {
 		RestorePerchasingMenuInst.gameObject.SetActive(false);
 
 		// common instance variable
-		ShopItemSoldOutInst = Instantiate(ShopItemSoldOut) as RectTransform;
+		ShopItemSoldOutInst = Instantiate(ShopItemSoldOut);
 		ShopItemSoldOutInst.SetParent(MenuContentRoot, false);
 		ShopItemSoldOutInst.gameObject.SetActive(false);
-		LoadingIconInst = Instantiate(LoadingIcon) as RectTransform;
+		LoadingIconInst = Instantiate(LoadingIcon);
 		LoadingIconInst.SetParent(CanvasRoot, false);
 		LoadingIconInst.gameObject.SetActive(false);
-		UpdateInformationInst = Instantiate(UpdateInformation) as RectTransform;
+		UpdateInformationInst = Instantiate(UpdateInformation);
 		UpdateInformationInst.SetParent(CanvasRoot, false);
 		UpdateInformationInst.gameObject.SetActive(false);
 
