@@ -508,13 +508,11 @@ public partial class MenuControl : MonoBehaviour {
 			RectTransform panel;
 			if(i == GlobalObject.ReleaseArea)
 			{
-				RectTransform root = Instantiate(ScollItemNoAreaNode) as RectTransform;
-				panel = root;
+				panel = Instantiate(ScollItemNoAreaNode);
 			}
 			else
 			{
-				RectTransform root = Instantiate(ScollItemNode) as RectTransform;
-				panel = root;
+				panel = Instantiate(ScollItemNode);
 			}
 			// set parent
 			panel.SetParent(MenuContent, false);
