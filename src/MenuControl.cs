@@ -574,7 +574,7 @@ public partial class MenuControl : MonoBehaviour {
 			// --------------------------
 			// もしクリアしたら開封演出
 			// --------------------------
-			if(GlobalObject.GetFlag(13) == i)
+			if(GlobalObject.GetFlag(FlagMemory.eStoryDemo13) == i)
 			{
 				Animator animator = panel.GetComponentInChildren<Animator>();
 				if(animator)
