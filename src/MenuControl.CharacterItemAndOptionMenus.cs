@@ -1007,9 +1007,9 @@ public partial class MenuControl : MonoBehaviour {
 		RestorePerchasingButton		.gameObject.SetActive( false );
 		// The present button is shown when any of these flags is set. It is never hidden here, so
 		// it stays visible once shown.
-		if(GlobalObject.GetFlag(28) > 0 || GlobalObject.GetFlag(20) > 0
-		|| GlobalObject.GetFlag(21) > 0 || GlobalObject.GetFlag(26) > 0
-		|| GlobalObject.GetFlag(27) > 0)
+		if(GlobalObject.GetFlag(FlagMemory.eClear1st4AriaAnd12) > 0 || GlobalObject.GetFlag(FlagMemory.eGetHoshikuiPlayFatigues) > 0
+		|| GlobalObject.GetFlag(FlagMemory.eGetHoshikuiPlayThanks) > 0 || GlobalObject.GetFlag(FlagMemory.eGetHoshikuiSugarCoated) > 0
+		|| GlobalObject.GetFlag(FlagMemory.eGetHoshikuiChocolate) > 0)
 		{
 			PresentMenuButton			.gameObject.SetActive( true );
 		}
