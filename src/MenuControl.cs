@@ -273,8 +273,8 @@ public partial class MenuControl : MonoBehaviour {
 		TradeLawMenuInst.gameObject.SetActive(false);
 		PushNoticeMenuInst = Instantiate(PushNoticeMenu);
 		PushNoticeMenuInst.SetParent(MenuContentRoot, false);
-		Button button0 = PushNoticeMenuInst.GetComponentInChildren<Button>();
-		button0.onClick.AddListener(()=> OnClickSaveLocalNotice());
+		Button saveButton = PushNoticeMenuInst.GetComponentInChildren<Button>();
+		saveButton.onClick.AddListener(()=> OnClickSaveLocalNotice());
 		PushNoticeMenuInst.gameObject.SetActive(false);
 
 		ClearPresentMenuInst = Instantiate(ClearPresentMenu);
