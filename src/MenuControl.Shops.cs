@@ -62,12 +62,10 @@ public partial class MenuControl : MonoBehaviour
 		this.MenuTitle.ActiveNormal();
 		// Star markers left over from the stage select are destroyed so they don't show over the
 		// shop.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		GameObject[] stageStars = GameObject.FindGameObjectsWithTag("StageStars");
+		for (int i = 0; i < stageStars.Length; i++)
 		{
-			GameObject obj = array2[i];
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(stageStars[i]);
 		}
 		// Flag 4 is set right after the tutorial is created, so the first-visit shop tutorial
 		// appears only once across all shop screens. It is skipped while bIsWindow is true and
@@ -148,12 +146,10 @@ public partial class MenuControl : MonoBehaviour
     public void UpdateShopHoshikui()
     {
         // Removes the previous listing before rebuilding it.
-        GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
-        GameObject[] array2 = array;
-        for (int i = 0; i < array2.Length; i++)
+        GameObject[] oldRows = GameObject.FindGameObjectsWithTag("ScrollPanel");
+        for (int i = 0; i < oldRows.Length; i++)
         {
-            GameObject obj = array2[i];
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(oldRows[i]);
         }
         List<int> list = new List<int>();
         List<int> list2 = new List<int>();
@@ -328,12 +324,10 @@ public partial class MenuControl : MonoBehaviour
             {
                 this.OnClickGotoCostumeShopMenu();
             });
-        GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
-        GameObject[] array2 = array;
-        for (int i = 0; i < array2.Length; i++)
+        GameObject[] stageStars = GameObject.FindGameObjectsWithTag("StageStars");
+        for (int i = 0; i < stageStars.Length; i++)
         {
-            GameObject obj = array2[i];
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(stageStars[i]);
         }
 
 		this.UpdateShopItem();
@@ -353,12 +347,10 @@ public partial class MenuControl : MonoBehaviour
 	{
 		// Clears rows from any earlier listing so that refreshing does not duplicate them. Rows
 		// tagged ScrollPanel in the prefab are assumed.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		GameObject[] oldRows = GameObject.FindGameObjectsWithTag("ScrollPanel");
+		for (int i = 0; i < oldRows.Length; i++)
 		{
-			GameObject obj = array2[i];
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(oldRows[i]);
 		}
 		// Starts from the stamina cap and adds 3 for every bottle already held. For example, a cap
 		// of 990 with 3 bottles gives 999, which is over 996, so the bottle button gets disabled.
@@ -528,12 +520,10 @@ public partial class MenuControl : MonoBehaviour
 	public void UpdateShopCostume()
 	{
 		// Removes the previous listing before rebuilding it.
-		GameObject[] array = GameObject.FindGameObjectsWithTag("ScrollPanel");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		GameObject[] oldRows = GameObject.FindGameObjectsWithTag("ScrollPanel");
+		for (int i = 0; i < oldRows.Length; i++)
 		{
-			GameObject obj = array2[i];
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(oldRows[i]);
 		}
 		List<int> list = new List<int>();
 		List<int> list2 = new List<int>();
@@ -713,12 +703,10 @@ public partial class MenuControl : MonoBehaviour
         {
             this.OnClickGotoCharacterShopMenu();
         });
-        GameObject[] array = GameObject.FindGameObjectsWithTag("StageStars");
-        GameObject[] array2 = array;
-        for (int i = 0; i < array2.Length; i++)
+        GameObject[] stageStars = GameObject.FindGameObjectsWithTag("StageStars");
+        for (int i = 0; i < stageStars.Length; i++)
         {
-            GameObject obj = array2[i];
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(stageStars[i]);
         }
         this.UpdateShopJewel();
 	}
