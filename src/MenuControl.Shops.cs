@@ -72,7 +72,7 @@ public partial class MenuControl : MonoBehaviour
 		// will show on a later visit.
 		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
 		{
-			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst = UnityEngine.Object.Instantiate(this.TutorialFirstShop);
 			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
 			this.TutorialFirstShopInst.gameObject.SetActive(true);
 			GlobalObject.SetFlag(4, 1);
@@ -132,7 +132,7 @@ public partial class MenuControl : MonoBehaviour
         // Same one-time tutorial check as the other shop screens; it shares flag 4 with them.
         if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
         {
-            this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+            this.TutorialFirstShopInst = UnityEngine.Object.Instantiate(this.TutorialFirstShop);
             this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
             this.TutorialFirstShopInst.gameObject.SetActive(true);
             GlobalObject.SetFlag(4, 1);
@@ -193,7 +193,7 @@ public partial class MenuControl : MonoBehaviour
             num2 = list[l];
             if (GlobalObject.gGetHoshikui[num2] == 1)
             {
-                RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+                RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
                 rectTransform.SetParent(this.MenuContent, false);
                 num3++;
                 RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
@@ -333,7 +333,7 @@ public partial class MenuControl : MonoBehaviour
 		this.UpdateShopItem();
 		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
 		{
-			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst = UnityEngine.Object.Instantiate(this.TutorialFirstShop);
 			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
 			this.TutorialFirstShopInst.gameObject.SetActive(true);
 			GlobalObject.SetFlag(4, 1);
@@ -376,7 +376,7 @@ public partial class MenuControl : MonoBehaviour
 			// Items with a price of 0 are not offered, so they get no row.
 			if (GlobalObject.instance.ItemPrice[j] != 0)
 			{
-				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
 				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
 				RectTransform[] array3 = componentsInChildren;
@@ -506,7 +506,7 @@ public partial class MenuControl : MonoBehaviour
 		this.UpdateShopCostume();
 		if (GlobalObject.GetFlag(4) == 0 && !GlobalObject.instance.bIsWindow)
 		{
-			this.TutorialFirstShopInst = (UnityEngine.Object.Instantiate(this.TutorialFirstShop) as RectTransform);
+			this.TutorialFirstShopInst = UnityEngine.Object.Instantiate(this.TutorialFirstShop);
 			this.TutorialFirstShopInst.SetParent(this.CanvasRoot, false);
 			this.TutorialFirstShopInst.gameObject.SetActive(true);
 			GlobalObject.SetFlag(4, 1);
@@ -561,7 +561,7 @@ public partial class MenuControl : MonoBehaviour
 			num2 = list[l];
 			if (GlobalObject.gGetCostumeSuit[num2] == 1)
 			{
-				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode) as RectTransform;
+				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
 				num3++;
 				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
