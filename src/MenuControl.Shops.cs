@@ -196,27 +196,25 @@ public partial class MenuControl : MonoBehaviour
                 RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
                 rectTransform.SetParent(this.MenuContent, false);
                 num3++;
-                RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
-                RectTransform[] array3 = componentsInChildren;
-                for (int m = 0; m < array3.Length; m++)
+                RectTransform[] children = rectTransform.GetComponentsInChildren<RectTransform>();
+                for (int m = 0; m < children.Length; m++)
                 {
-                    RectTransform rectTransform2 = array3[m];
+                    RectTransform child = children[m];
                     // One prefab serves several list types, so only the costume-style section is
                     // left active for this row.
-                    if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop")
+                    if (child.gameObject.name == "Event" || child.gameObject.name == "Area" || child.gameObject.name == "Item" || child.gameObject.name == "Shop")
                     {
-                        rectTransform2.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                     }
-                    else if(rectTransform2.gameObject.name == "Shop_Costume")
+                    else if(child.gameObject.name == "Shop_Costume")
                     {
-                        rectTransform2.gameObject.SetActive(true);
+                        child.gameObject.SetActive(true);
                     }
                 }
-                Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
-                Image[] array4 = componentsInChildren2;
-                for (int n = 0; n < array4.Length; n++)
+                Image[] images = rectTransform.GetComponentsInChildren<Image>();
+                for (int n = 0; n < images.Length; n++)
                 {
-                    Image image = array4[n];
+                    Image image = images[n];
                     if (image.gameObject.name == "Shop_Costume_Image")
                     {
                         image.sprite = this.CharaSelectIcon[num2];
@@ -226,11 +224,10 @@ public partial class MenuControl : MonoBehaviour
                         image.gameObject.SetActive(false);
                     }
                 }
-                Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
-                Text[] array5 = componentsInChildren3;
-                for (int num4 = 0; num4 < array5.Length; num4++)
+                Text[] texts = rectTransform.GetComponentsInChildren<Text>();
+                for (int textIndex = 0; textIndex < texts.Length; textIndex++)
                 {
-                    Text text = array5[num4];
+                    Text text = texts[textIndex];
                     if (text.gameObject.name == "Shop_Costume_Name")
                     {
                         text.text = GlobalObject.instance.HoshikuiName[num2];
@@ -258,8 +255,8 @@ public partial class MenuControl : MonoBehaviour
                 // num2 is declared outside the loop and reused, so the click handler needs this
                 // per-row copy. Otherwise every button would see the last value.
                 int hoshikui = num2;
-                Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
-                componentInChildren2.onClick.AddListener(delegate
+                Button buyButton = rectTransform.GetComponentInChildren<Button>();
+                buyButton.onClick.AddListener(delegate
                 {
                     this.ConfirmHoshikuiBuying(hoshikui);
                 });
@@ -378,26 +375,24 @@ public partial class MenuControl : MonoBehaviour
 			{
 				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
-				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
-				RectTransform[] array3 = componentsInChildren;
-				for (int k = 0; k < array3.Length; k++)
+				RectTransform[] children = rectTransform.GetComponentsInChildren<RectTransform>();
+				for (int k = 0; k < children.Length; k++)
 				{
-					RectTransform rectTransform2 = array3[k];
+					RectTransform child = children[k];
 					// The prefab's item-shop section is the only one kept active for these rows.
-					if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop_Costume")
+					if (child.gameObject.name == "Event" || child.gameObject.name == "Area" || child.gameObject.name == "Item" || child.gameObject.name == "Shop_Costume")
 					{
-						rectTransform2.gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if (rectTransform2.gameObject.name == "Shop")
+					else if (child.gameObject.name == "Shop")
 					{
-						rectTransform2.gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
 				}
-				Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
-				Image[] array4 = componentsInChildren2;
-				for (int l = 0; l < array4.Length; l++)
+				Image[] images = rectTransform.GetComponentsInChildren<Image>();
+				for (int l = 0; l < images.Length; l++)
 				{
-					Image image = array4[l];
+					Image image = images[l];
 					if (image.gameObject.name == "ShopItemImage")
 					{
 						image.sprite = this.ItemSelectIcon[j];
@@ -411,11 +406,10 @@ public partial class MenuControl : MonoBehaviour
 						image.gameObject.SetActive(false);
 					}
 				}
-				Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
-				Text[] array5 = componentsInChildren3;
-				for (int m = 0; m < array5.Length; m++)
+				Text[] texts = rectTransform.GetComponentsInChildren<Text>();
+				for (int m = 0; m < texts.Length; m++)
 				{
-					Text text = array5[m];
+					Text text = texts[m];
 					if (text.gameObject.name == "ShopItemName")
 					{
 						text.text = GlobalObject.instance.ItemName[j];
@@ -446,8 +440,8 @@ public partial class MenuControl : MonoBehaviour
 				// In C# a for-loop variable is shared across iterations, so j is copied to give
 				// each button its own item index.
 				int item = j;
-				Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
-				componentInChildren2.onClick.AddListener(delegate
+				Button buyButton = rectTransform.GetComponentInChildren<Button>();
+				buyButton.onClick.AddListener(delegate
 				{
 					this.ConfirmItemBuying(item);
 				});
@@ -564,25 +558,23 @@ public partial class MenuControl : MonoBehaviour
 				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
 				num3++;
-				RectTransform[] componentsInChildren = rectTransform.GetComponentsInChildren<RectTransform>();
-				RectTransform[] array3 = componentsInChildren;
-				for (int m = 0; m < array3.Length; m++)
+				RectTransform[] children = rectTransform.GetComponentsInChildren<RectTransform>();
+				for (int m = 0; m < children.Length; m++)
 				{
-					RectTransform rectTransform2 = array3[m];
-					if (rectTransform2.gameObject.name == "Event" || rectTransform2.gameObject.name == "Area" || rectTransform2.gameObject.name == "Item" || rectTransform2.gameObject.name == "Shop")
+					RectTransform child = children[m];
+					if (child.gameObject.name == "Event" || child.gameObject.name == "Area" || child.gameObject.name == "Item" || child.gameObject.name == "Shop")
 					{
-						rectTransform2.gameObject.SetActive(false);
+						child.gameObject.SetActive(false);
 					}
-					else if(rectTransform2.gameObject.name == "Shop_Costume")
+					else if(child.gameObject.name == "Shop_Costume")
 					{
-						rectTransform2.gameObject.SetActive(true);
+						child.gameObject.SetActive(true);
 					}
 				}
-				Image[] componentsInChildren2 = rectTransform.GetComponentsInChildren<Image>();
-				Image[] array4 = componentsInChildren2;
-				for (int n = 0; n < array4.Length; n++)
+				Image[] images = rectTransform.GetComponentsInChildren<Image>();
+				for (int n = 0; n < images.Length; n++)
 				{
-					Image image = array4[n];
+					Image image = images[n];
 					// The index is checked against the icon array, so a costume without an icon
 					// keeps the prefab's default sprite.
 					if (image.gameObject.name == "Shop_Costume_Image" && num2 < CostumeSuitSelectIcon.Length)
@@ -594,11 +586,10 @@ public partial class MenuControl : MonoBehaviour
 						image.gameObject.SetActive(false);
 					}
 				}
-				Text[] componentsInChildren3 = rectTransform.GetComponentsInChildren<Text>();
-				Text[] array5 = componentsInChildren3;
-				for (int num4 = 0; num4 < array5.Length; num4++)
+				Text[] texts = rectTransform.GetComponentsInChildren<Text>();
+				for (int textIndex = 0; textIndex < texts.Length; textIndex++)
 				{
-					Text text = array5[num4];
+					Text text = texts[textIndex];
 					if (text.gameObject.name == "Shop_Costume_Name")
 					{
 						text.text = GlobalObject.instance.CostumeSuitName[num2];
@@ -641,8 +632,8 @@ public partial class MenuControl : MonoBehaviour
 				// The per-row copy keeps each button bound to its own costume, because num2 is
 				// shared across iterations.
 				int costume = num2;
-				Button componentInChildren2 = rectTransform.GetComponentInChildren<Button>();
-				componentInChildren2.onClick.AddListener(delegate
+				Button buyButton = rectTransform.GetComponentInChildren<Button>();
+				buyButton.onClick.AddListener(delegate
 				{
 					this.ConfirmCostumeBuying(costume);
 				});
