@@ -151,9 +151,9 @@ public partial class MenuControl : MonoBehaviour
         {
             UnityEngine.Object.Destroy(oldRows[i]);
         }
-        List<int> list = new List<int>();
-        List<int> list2 = new List<int>();
-        list2.AddRange(GlobalObject.instance.HoshikuiResID);
+        List<int> order = new List<int>();
+        List<int> resIds = new List<int>();
+        resIds.AddRange(GlobalObject.instance.HoshikuiResID);
         // Builds the display order. Walking the condition tables from the last entry down, each
         // entry adds the position of its area-unlock reward and then its area-clear reward, so
         // later areas' rewards are listed first.
@@ -161,15 +161,15 @@ public partial class MenuControl : MonoBehaviour
         {
             // FindIndex runs right away, so the lambda reads this iteration's j; the result is a
             // position in HoshikuiResID, not an ID.
-            int num = list2.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaUnlock[j]);
-            if (num >= 0)
+            int position = resIds.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaUnlock[j]);
+            if (position >= 0)
             {
-                list.Add(num);
+                order.Add(position);
             }
-            num = list2.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaClear[j]);
-            if (num >= 0)
+            position = resIds.FindIndex((int id) => id == GlobalObject.instance.HoshikuiGetConditionsAriaClear[j]);
+            if (position >= 0)
             {
-                list.Add(num);
+                order.Add(position);
             }
         }
         
@@ -179,23 +179,23 @@ public partial class MenuControl : MonoBehaviour
         // conditions, the order becomes [3, 1, 0, 2, 4].
         for (int k = 0; k < GlobalObject.gHoshikuiKindMax; k++)
         {
-            num2 = list.FindIndex((int pos) => pos == k);
+            num2 = order.FindIndex((int pos) => pos == k);
             if (num2 == -1)
             {
-                list.Add(k);
+                order.Add(k);
             }
         }
-        int num3 = 0;
+        int rowCount = 0;
         // Only the first gHoshikuiKindMax entries of the order are read, and only kinds whose
         // gGetHoshikui flag is 1 get a row.
         for (int l = 0; l < GlobalObject.gHoshikuiKindMax; l++)
         {
-            num2 = list[l];
+            num2 = order[l];
             if (GlobalObject.gGetHoshikui[num2] == 1)
             {
                 RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
                 rectTransform.SetParent(this.MenuContent, false);
-                num3++;
+                rowCount++;
                 RectTransform[] children = rectTransform.GetComponentsInChildren<RectTransform>();
                 for (int m = 0; m < children.Length; m++)
                 {
@@ -266,7 +266,7 @@ public partial class MenuControl : MonoBehaviour
 
         // If no kind was unlocked, the list stays empty and the sold-out panel is shown in its
         // place.
-        if (num3 == 0)
+        if (rowCount == 0)
         {
             this.ShopItemSoldOutInst.gameObject.SetActive(true);
         }
@@ -519,23 +519,23 @@ public partial class MenuControl : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(oldRows[i]);
 		}
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
+		List<int> order = new List<int>();
+		List<int> suitIds = new List<int>();
         
-        list2.AddRange(GlobalObject.instance.CostumeSuitID);
+        suitIds.AddRange(GlobalObject.instance.CostumeSuitID);
 		// Same ordering scheme as the character shop. Each condition pair adds the half-clear
 		// costume first and then the all-clear costume, starting from the last table entry.
 		for (int j = GlobalObject.instance.CostumeGetConditionsAriaHalfClear.Length - 1; j >= 0; j--)
 		{
-			int num = list2.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaHalfClear[j]);
-			if (num >= 0)
+			int position = suitIds.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaHalfClear[j]);
+			if (position >= 0)
 			{
-				list.Add(num);
+				order.Add(position);
 			}
-			num = list2.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaAllClear[j]);
-			if (num >= 0)
+			position = suitIds.FindIndex((int id) => id == GlobalObject.instance.CostumeGetConditionsAriaAllClear[j]);
+			if (position >= 0)
 			{
-				list.Add(num);
+				order.Add(position);
 			}
 		}
 		int num2;
@@ -543,21 +543,21 @@ public partial class MenuControl : MonoBehaviour
 		// order. For example, with 4 kinds and [2] from the conditions, the order is [2, 3, 1, 0].
 		for (int k = GlobalObject.gCostumeSuitKindMax - 1; k >= 0; k--)
 		{
-			num2 = list.FindIndex((int pos) => pos == k);
+			num2 = order.FindIndex((int pos) => pos == k);
 			if (num2 == -1)
 			{
-				list.Add(k);
+				order.Add(k);
 			}
 		}
-		int num3 = 0;
+		int rowCount = 0;
 		for (int l = 0; l < GlobalObject.gCostumeSuitKindMax; l++)
 		{
-			num2 = list[l];
+			num2 = order[l];
 			if (GlobalObject.gGetCostumeSuit[num2] == 1)
 			{
 				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
-				num3++;
+				rowCount++;
 				RectTransform[] children = rectTransform.GetComponentsInChildren<RectTransform>();
 				for (int m = 0; m < children.Length; m++)
 				{
@@ -640,7 +640,7 @@ public partial class MenuControl : MonoBehaviour
 			}
 		}
 		
-		if (num3 == 0)
+		if (rowCount == 0)
 		{
 			this.ShopItemSoldOutInst.gameObject.SetActive(true);
 		}
