@@ -173,14 +173,13 @@ public partial class MenuControl : MonoBehaviour
             }
         }
         
-        int num2;
         // Appends every position not placed by the area conditions, in ascending order, so all
         // gHoshikuiKindMax kinds get a slot. For example, with 5 kinds and [3, 1] from the
         // conditions, the order becomes [3, 1, 0, 2, 4].
         for (int k = 0; k < GlobalObject.gHoshikuiKindMax; k++)
         {
-            num2 = order.FindIndex((int pos) => pos == k);
-            if (num2 == -1)
+            int orderIndex = order.FindIndex((int pos) => pos == k);
+            if (orderIndex == -1)
             {
                 order.Add(k);
             }
@@ -190,8 +189,8 @@ public partial class MenuControl : MonoBehaviour
         // gGetHoshikui flag is 1 get a row.
         for (int l = 0; l < GlobalObject.gHoshikuiKindMax; l++)
         {
-            num2 = order[l];
-            if (GlobalObject.gGetHoshikui[num2] == 1)
+            int hoshikui = order[l];
+            if (GlobalObject.gGetHoshikui[hoshikui] == 1)
             {
                 RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
                 rectTransform.SetParent(this.MenuContent, false);
@@ -217,7 +216,7 @@ public partial class MenuControl : MonoBehaviour
                     Image image = images[n];
                     if (image.gameObject.name == "Shop_Costume_Image")
                     {
-                        image.sprite = this.CharaSelectIcon[num2];
+                        image.sprite = this.CharaSelectIcon[hoshikui];
                     }
                     if (image.gameObject.name == "PanelCountBG")
                     {
@@ -230,17 +229,17 @@ public partial class MenuControl : MonoBehaviour
                     Text text = texts[textIndex];
                     if (text.gameObject.name == "Shop_Costume_Name")
                     {
-                        text.text = GlobalObject.instance.HoshikuiName[num2];
+                        text.text = GlobalObject.instance.HoshikuiName[hoshikui];
                     }
                     if (text.gameObject.name == "Shop_Costume_Star")
                     {
-                        text.text = GlobalObject.instance.HoshikuiStarPrice[num2].ToString();
+                        text.text = GlobalObject.instance.HoshikuiStarPrice[hoshikui].ToString();
                     }
                     if (text.gameObject.name == "Shop_Costume_Money")
                     {
-                        if (GlobalObject.instance.HoshikuiMoneyPrice[num2] > 0)
+                        if (GlobalObject.instance.HoshikuiMoneyPrice[hoshikui] > 0)
                         {
-                            text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.HoshikuiMoneyPrice [num2]);
+                            text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.HoshikuiMoneyPrice [hoshikui]);
                         }
                         else
                         {
@@ -252,9 +251,6 @@ public partial class MenuControl : MonoBehaviour
                         text.gameObject.SetActive(false);
                     }
                 }
-                // num2 is declared outside the loop and reused, so the click handler needs this
-                // per-row copy. Otherwise every button would see the last value.
-                int hoshikui = num2;
                 Button buyButton = rectTransform.GetComponentInChildren<Button>();
                 buyButton.onClick.AddListener(delegate
                 {
@@ -538,13 +534,12 @@ public partial class MenuControl : MonoBehaviour
 				order.Add(position);
 			}
 		}
-		int num2;
 		// Unlike the character shop, costumes the conditions leave out are appended in descending
 		// order. For example, with 4 kinds and [2] from the conditions, the order is [2, 3, 1, 0].
 		for (int k = GlobalObject.gCostumeSuitKindMax - 1; k >= 0; k--)
 		{
-			num2 = order.FindIndex((int pos) => pos == k);
-			if (num2 == -1)
+			int orderIndex = order.FindIndex((int pos) => pos == k);
+			if (orderIndex == -1)
 			{
 				order.Add(k);
 			}
@@ -552,8 +547,8 @@ public partial class MenuControl : MonoBehaviour
 		int rowCount = 0;
 		for (int l = 0; l < GlobalObject.gCostumeSuitKindMax; l++)
 		{
-			num2 = order[l];
-			if (GlobalObject.gGetCostumeSuit[num2] == 1)
+			int costume = order[l];
+			if (GlobalObject.gGetCostumeSuit[costume] == 1)
 			{
 				RectTransform rectTransform = UnityEngine.Object.Instantiate(this.ScollItemNode);
 				rectTransform.SetParent(this.MenuContent, false);
@@ -577,9 +572,9 @@ public partial class MenuControl : MonoBehaviour
 					Image image = images[n];
 					// The index is checked against the icon array, so a costume without an icon
 					// keeps the prefab's default sprite.
-					if (image.gameObject.name == "Shop_Costume_Image" && num2 < CostumeSuitSelectIcon.Length)
+					if (image.gameObject.name == "Shop_Costume_Image" && costume < CostumeSuitSelectIcon.Length)
 					{
-						image.sprite = this.CostumeSuitSelectIcon[num2];
+						image.sprite = this.CostumeSuitSelectIcon[costume];
 					}
 					if (image.gameObject.name == "PanelCountBG")
 					{
@@ -592,19 +587,19 @@ public partial class MenuControl : MonoBehaviour
 					Text text = texts[textIndex];
 					if (text.gameObject.name == "Shop_Costume_Name")
 					{
-						text.text = GlobalObject.instance.CostumeSuitName[num2];
+						text.text = GlobalObject.instance.CostumeSuitName[costume];
 					}
 					if (text.gameObject.name == "Shop_Costume_Star")
 					{
-						text.text = GlobalObject.instance.CostumeSuitStarPrice[num2].ToString();
+						text.text = GlobalObject.instance.CostumeSuitStarPrice[costume].ToString();
 					}
 					if (text.gameObject.name == "Shop_Costume_Money")
 					{
 						// A money price of 0 or less leaves the money label blank, so the item is
 						// shown with its star price only.
-						if (GlobalObject.instance.CostumeSuitMoneyPrice[num2] > 0)
+						if (GlobalObject.instance.CostumeSuitMoneyPrice[costume] > 0)
 						{
-							text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.CostumeSuitMoneyPrice [num2]);
+							text.text = string.Format(SystemText.instance.GetText (SystemText.ID.TEXT_046), GlobalObject.instance.CostumeSuitMoneyPrice [costume]);
 						}
 						else
 						{
@@ -619,7 +614,7 @@ public partial class MenuControl : MonoBehaviour
 					// the star price.
 					if(text.gameObject.name == "Shop_Costume_or")
 					{
-						if (GlobalObject.instance.CostumeSuitMoneyPrice[num2] > 0)
+						if (GlobalObject.instance.CostumeSuitMoneyPrice[costume] > 0)
 						{
 							text.text = "or";
 						}
@@ -629,9 +624,6 @@ public partial class MenuControl : MonoBehaviour
 						}
 					}
 				}
-				// The per-row copy keeps each button bound to its own costume, because num2 is
-				// shared across iterations.
-				int costume = num2;
 				Button buyButton = rectTransform.GetComponentInChildren<Button>();
 				buyButton.onClick.AddListener(delegate
 				{
