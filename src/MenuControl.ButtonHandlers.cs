@@ -301,9 +301,9 @@ public partial class MenuControl : MonoBehaviour {
 		// mode 1. Zero means nothing is pending.
 		int stageClearFlag = GlobalObject.GetFlag(11);
 		int animArea = stageClearFlag / 1000;
-		int animStage = (int)((float)(stageClearFlag/100 % 10));
-		int animStageRank = (int)((float)(stageClearFlag/10 % 10));
-		int animStageSecQ = (int)((float)(stageClearFlag % 10));
+		int animStage = stageClearFlag/100 % 10;
+		int animStageRank = stageClearFlag/10 % 10;
+		int animStageSecQ = stageClearFlag % 10;
 
 		int nowAreaStageNum = GlobalObject.gArea [area - 1];
 		i = 0;
