@@ -51,7 +51,7 @@ public void OnClickReturnStaminaCHeck( int n )
 {
     // Listeners are removed before Destroy so that a second tap in the same frame cannot run a
     // handler against a window that is already being destroyed.
-    Button[] b = StaminaOutWindowInst.GetComponentsInChildren<Button>() as Button[];
+    Button[] b = StaminaOutWindowInst.GetComponentsInChildren<Button>();
     foreach( Button bt in b )
     {
         bt.onClick.RemoveAllListeners();
@@ -277,7 +277,7 @@ public void OnClickReturnStaminaCHeck( int n )
         CommonWindowInst = Win;
         CommonWindowInst.SetParent( CanvasRoot, false );
 
-        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>() as Text[];
+        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
         foreach( Text tx in txt )
         {
             if( tx.name == "CommonMesText" )
@@ -305,7 +305,7 @@ public void OnClickReturnStaminaCHeck( int n )
         CommonWindowInst = Win;
         CommonWindowInst.SetParent( CanvasRoot, false );
 
-        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>() as Text[];
+        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
         foreach( Text tx in txt )
         {
             if( tx.name == "CommonMesText" )
@@ -408,7 +408,7 @@ public void OnClickReturnStaminaCHeck( int n )
         QuitWindowInst.gameObject.SetActive( true );
 
         // Button index follows child order in the prefab; index 0 confirms the quit.
-        Button[] dia = QuitWindowInst.GetComponentsInChildren<Button>() as Button[];
+        Button[] dia = QuitWindowInst.GetComponentsInChildren<Button>();
         int i = 0;
         foreach( Button d in dia )
         {
@@ -420,7 +420,7 @@ public void OnClickReturnStaminaCHeck( int n )
     public void OnClickQuitWindowButton(int n)
     {
         SoundManager.instance.PlaySE(0);
-        Button[] b = QuitWindowInst.GetComponentsInChildren<Button>() as Button[];
+        Button[] b = QuitWindowInst.GetComponentsInChildren<Button>();
         foreach( Button bt in b )
         {
             bt.onClick.RemoveAllListeners();
@@ -458,7 +458,7 @@ public void OnClickReturnStaminaCHeck( int n )
         CommonWindowInst = Win;
         CommonWindowInst.SetParent( CanvasRoot, false );
 
-        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>() as Text[];
+        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
         foreach( Text tx in txt )
         {
             if( tx.name == "CommonMesText" )
