@@ -151,8 +151,7 @@ public void OnClickReturnStaminaCHeck( int n )
         if( GlobalObject.GetFlag( 25 ) != GlobalObject.instance.gGameAppVersion && !GlobalObject.instance.bIsWindow )
         {
             GlobalObject.instance.bIsWindow = true;
-            RectTransform Win = Instantiate( TutorialVersionInformation );
-            TutorialVersionInformationInst = Win;
+            TutorialVersionInformationInst = Instantiate( TutorialVersionInformation );
             TutorialVersionInformationInst.SetParent( CanvasRoot, false );
             TutorialVersionInformationInst.gameObject.SetActive( true );
 
@@ -161,8 +160,7 @@ public void OnClickReturnStaminaCHeck( int n )
         // レビュー画面
         if( GlobalObject.GetFlag( 28 ) == 1 )
         {
-            RectTransform Win = Instantiate( TutorialReviewGame );
-            TutorialReviewGameInst = Win;
+            TutorialReviewGameInst = Instantiate( TutorialReviewGame );
             TutorialReviewGameInst.SetParent( CanvasRoot, false );
             TutorialReviewGameInst.gameObject.SetActive( true );
 
@@ -171,8 +169,7 @@ public void OnClickReturnStaminaCHeck( int n )
         // 最初のエリア選択ウィンドウ
         if( GlobalObject.GetFlag( 5 ) == 0 && !GlobalObject.instance.bIsWindow )
         {
-            RectTransform Win = Instantiate( TutorialAreaSelection );
-            TutorialAreaSelectionInst = Win;
+            TutorialAreaSelectionInst = Instantiate( TutorialAreaSelection );
             TutorialAreaSelectionInst.SetParent( CanvasRoot, false );
             TutorialAreaSelectionInst.gameObject.SetActive( true );
 
@@ -181,8 +178,7 @@ public void OnClickReturnStaminaCHeck( int n )
         // ステージ2プレイ前チュートリアル
         if( GlobalObject.GetFlag( 6 ) == 2 && GlobalObject.GetFlag( 7 ) == 0 && !GlobalObject.instance.bIsWindow )
         {
-            RectTransform Win = Instantiate( TutorialStageSelection2 );
-            TutorialStageSelection2Inst = Win;
+            TutorialStageSelection2Inst = Instantiate( TutorialStageSelection2 );
             TutorialStageSelection2Inst.SetParent( CanvasRoot, false );
             TutorialStageSelection2Inst.gameObject.SetActive( true );
 
@@ -273,8 +269,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( CommonWindow );
-        CommonWindowInst = Win;
+        CommonWindowInst = Instantiate( CommonWindow );
         CommonWindowInst.SetParent( CanvasRoot, false );
 
         Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
@@ -301,8 +296,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( CommonWindow );
-        CommonWindowInst = Win;
+        CommonWindowInst = Instantiate( CommonWindow );
         CommonWindowInst.SetParent( CanvasRoot, false );
 
         Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
@@ -339,8 +333,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( TutorialFirstGetHoshikui );
-        TutorialFirstGetHoshikuiInst = Win;
+        TutorialFirstGetHoshikuiInst = Instantiate( TutorialFirstGetHoshikui );
         TutorialFirstGetHoshikuiInst.SetParent( CanvasRoot, false );
         TutorialFirstGetHoshikuiInst.gameObject.SetActive( true );
         GlobalObject.instance.bIsWindow = true;
@@ -361,8 +354,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( TutorialFirstGetCostume );
-        TutorialFirstGetCostumeInst = Win;
+        TutorialFirstGetCostumeInst = Instantiate( TutorialFirstGetCostume );
         TutorialFirstGetCostumeInst.SetParent( CanvasRoot, false );
         TutorialFirstGetCostumeInst.gameObject.SetActive( true );
         GlobalObject.instance.bIsWindow = true;
@@ -383,8 +375,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( TutorialFirstAfterAreaClear );
-        TutorialFirstAfterAreaClearInst = Win;
+        TutorialFirstAfterAreaClearInst = Instantiate( TutorialFirstAfterAreaClear );
         TutorialFirstAfterAreaClearInst.SetParent( CanvasRoot, false );
         TutorialFirstAfterAreaClearInst.gameObject.SetActive( true );
         GlobalObject.instance.bIsWindow = true;
@@ -402,8 +393,7 @@ public void OnClickReturnStaminaCHeck( int n )
         }
 
         IsQuitWindow = true;
-        RectTransform Win = Instantiate( QuitWindow );
-        QuitWindowInst = Win;
+        QuitWindowInst = Instantiate( QuitWindow );
         QuitWindowInst.SetParent( CanvasRoot, false );
         QuitWindowInst.gameObject.SetActive( true );
 
@@ -454,8 +444,7 @@ public void OnClickReturnStaminaCHeck( int n )
             yield return null;
         }
 
-        RectTransform Win = Instantiate( CommonWindow );
-        CommonWindowInst = Win;
+        CommonWindowInst = Instantiate( CommonWindow );
         CommonWindowInst.SetParent( CanvasRoot, false );
 
         Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
