@@ -125,28 +125,28 @@ public partial class MenuControl : MonoBehaviour {
 		RectTransform[] r = ClearPresentMenuInst.GetComponentsInChildren<RectTransform> ();
 		foreach (RectTransform rt in r) {
 			if (rt.name == "PresentPage01") {
-				if (GlobalObject.GetFlag (20) > 0) {
+				if (GlobalObject.GetFlag (FlagMemory.eGetHoshikuiPlayFatigues) > 0) {
 					rt.gameObject.SetActive (true);
 				} else {
 					rt.gameObject.SetActive (false);
 				}
 			}
 			if (rt.name == "PresentPage02") {
-				if (GlobalObject.GetFlag (21) > 0) {
+				if (GlobalObject.GetFlag (FlagMemory.eGetHoshikuiPlayThanks) > 0) {
 					rt.gameObject.SetActive (true);
 				} else {
 					rt.gameObject.SetActive (false);
 				}
 			}
 			if (rt.name == "PresentPage03") {
-				if (GlobalObject.GetFlag (26) > 0) {
+				if (GlobalObject.GetFlag (FlagMemory.eGetHoshikuiSugarCoated) > 0) {
 					rt.gameObject.SetActive (true);
 				} else {
 					rt.gameObject.SetActive (false);
 				}
 			}
 			if (rt.name == "PresentPage04") {
-				if (GlobalObject.GetFlag (27) > 0) {
+				if (GlobalObject.GetFlag (FlagMemory.eGetHoshikuiChocolate) > 0) {
 					rt.gameObject.SetActive (true);
 				} else {
 					rt.gameObject.SetActive (false);
@@ -156,7 +156,7 @@ public partial class MenuControl : MonoBehaviour {
 				// These references are kept so that OnClickGoReviewSight can switch the pair
 				// later. That handler assumes this method has already run.
 				PresentReviewButton = rt;
-				if (GlobalObject.GetFlag (28) == 3) {
+				if (GlobalObject.GetFlag (FlagMemory.eClear1st4AriaAnd12) == 3) {
 					rt.gameObject.SetActive (true);
 				} else {
 					rt.gameObject.SetActive (false);
@@ -164,7 +164,7 @@ public partial class MenuControl : MonoBehaviour {
 			}
 			if (rt.name == "ReviewPresent05") {
 				GameReviewButton = rt;
-				if (GlobalObject.GetFlag (28) == 2) {
+				if (GlobalObject.GetFlag (FlagMemory.eClear1st4AriaAnd12) == 2) {
 					rt.gameObject.SetActive(true);
 					Button b = rt.GetComponentInChildren<Button>();
 					// Listeners are cleared first, so reopening this menu does not stack up
@@ -183,7 +183,7 @@ public partial class MenuControl : MonoBehaviour {
 	public void OnClickGoReviewSight(){
 		// The flag is set to 3 before the browser opens, so the reward counts as earned even if
 		// the player never returns to the review page.
-		GlobalObject.SetFlag (28, 3);
+		GlobalObject.SetFlag (FlagMemory.eClear1st4AriaAnd12, 3);
 		Application.OpenURL (GlobalObject.instance.ReviewUrlAndroid);
 		PresentReviewButton.gameObject.SetActive (true);
 		Button b = GameReviewButton.GetComponentInChildren<Button>();
@@ -299,7 +299,7 @@ public partial class MenuControl : MonoBehaviour {
 		// Flag 11 packs a pending clear effect as decimal digits: area in the thousands, then
 		// stage, rank and a final mode digit. For example, 1321 gives area 1, stage 3, rank 2 and
 		// mode 1. Zero means nothing is pending.
-		int stageClearFlag = GlobalObject.GetFlag(11);
+		int stageClearFlag = GlobalObject.GetFlag((int)GlobalObject.EFlag.eFlag_StarSettlementFlag);
 		int animArea = stageClearFlag / 1000;
 		int animStage = stageClearFlag/100 % 10;
 		int animStageRank = stageClearFlag/10 % 10;
@@ -395,12 +395,12 @@ public partial class MenuControl : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 		ani.SetInteger ("StarMode", mode) ;
 		ani.SetTrigger ("Chenge") ;
-		GlobalObject.SetFlag (11, 0);
+		GlobalObject.SetFlag ((int)GlobalObject.EFlag.eFlag_StarSettlementFlag, 0);
 		GlobalObject.instance.SaveGameData ();
 	}
 	private IEnumerator PlayAreaClearDirection(){
 		yield return new WaitForSeconds (0.5f);
-		GlobalObject.SetFlag (13, 0);
+		GlobalObject.SetFlag (FlagMemory.eStoryDemo13, 0);
 	}
 
 	public void OnClickReturnStageSelect(){
