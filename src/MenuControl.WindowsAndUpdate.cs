@@ -158,13 +158,13 @@ public void OnClickReturnStaminaCHeck( int n )
             GlobalObject.SetFlag( 25, GlobalObject.instance.gGameAppVersion );
         }
         // レビュー画面
-        if( GlobalObject.GetFlag( 28 ) == 1 )
+        if( GlobalObject.GetFlag( FlagMemory.eClear1st4AriaAnd12 ) == 1 )
         {
             TutorialReviewGameInst = Instantiate( TutorialReviewGame );
             TutorialReviewGameInst.SetParent( CanvasRoot, false );
             TutorialReviewGameInst.gameObject.SetActive( true );
 
-            GlobalObject.SetFlag( 28, 2 );
+            GlobalObject.SetFlag( FlagMemory.eClear1st4AriaAnd12, 2 );
         }
         // 最初のエリア選択ウィンドウ
         if( GlobalObject.GetFlag( 5 ) == 0 && !GlobalObject.instance.bIsWindow )
@@ -191,38 +191,38 @@ public void OnClickReturnStaminaCHeck( int n )
         if( MenuMode == EMenuMode.eMenuModeStageSelect )
         {
             // エリアクリア
-            if( GlobalObject.GetFlag( 13 ) != 0 )
+            if( GlobalObject.GetFlag( FlagMemory.eStoryDemo13 ) != 0 )
             {
                 MenuMode = EMenuMode.eMenuModeAreaSelect;
                 StartCoroutine( WaitNextAreaRelease() );
             }
             // 最初のステージクリアー
-            if( GlobalObject.GetFlag( 10 ) == 1 )
+            if( GlobalObject.GetFlag( (int)GlobalObject.EFlag.eFlag_FirstStageClear ) == 1 )
             {
                 StartCoroutine( TutorialFirstStageClear() );
 
-                GlobalObject.SetFlag( 10, 2 );
+                GlobalObject.SetFlag( (int)GlobalObject.EFlag.eFlag_FirstStageClear, 2 );
                 // The return skips the later tutorial checks on this frame, so the clear window's
                 // coroutine is started before the others.
                 return;
             }
         }
         // 最初のキャラ獲得
-        if( GlobalObject.GetFlag( 8 ) == 1 && GlobalObject.GetFlag( 13 ) == 0 && !GlobalObject.instance.bIsWindow )
+        if( GlobalObject.GetFlag( FlagMemory.eGetHoshikui ) == 1 && GlobalObject.GetFlag( FlagMemory.eStoryDemo13 ) == 0 && !GlobalObject.instance.bIsWindow )
         {
-            GlobalObject.SetFlag( 8, 2 );
+            GlobalObject.SetFlag( FlagMemory.eGetHoshikui, 2 );
             StartCoroutine( TutorialFirstCharacterGet() );
         }
         // 最初のコスチューム獲得
-        if( GlobalObject.GetFlag( 9 ) == 1 && GlobalObject.GetFlag( 13 ) == 0 && !GlobalObject.instance.bIsWindow )
+        if( GlobalObject.GetFlag( FlagMemory.eGetCostume ) == 1 && GlobalObject.GetFlag( FlagMemory.eStoryDemo13 ) == 0 && !GlobalObject.instance.bIsWindow )
         {
-            GlobalObject.SetFlag( 9, 2 );
+            GlobalObject.SetFlag( FlagMemory.eGetCostume, 2 );
             StartCoroutine( TutorialFirstCostume() );
         }
         // 最初のエリアクリアー以降のウィンドウ
-        if( GlobalObject.GetFlag( 24 ) == 1 && GlobalObject.GetFlag( 13 ) == 0 && !GlobalObject.instance.bIsWindow )
+        if( GlobalObject.GetFlag( FlagMemory.eFirstBoosClear ) == 1 && GlobalObject.GetFlag( FlagMemory.eStoryDemo13 ) == 0 && !GlobalObject.instance.bIsWindow )
         {
-            GlobalObject.SetFlag( 24, 2 );
+            GlobalObject.SetFlag( FlagMemory.eFirstBoosClear, 2 );
             StartCoroutine( TutorialFirstAfterAreaClearWindow() );
         }
 
