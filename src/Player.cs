@@ -1116,7 +1116,7 @@ public class Player : MonoBehaviour
         }
 
         GameObject fallEffect = Resources.Load("Prefabs/fallEffect", typeof(GameObject)) as GameObject;
-        GameObject fallEffectInst = Instantiate(fallEffect) as GameObject;
+        GameObject fallEffectInst = Instantiate(fallEffect);
         fallEffectInst.transform.position = this.transform.position;
         yield return new WaitForSeconds(1f);
 
