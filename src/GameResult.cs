@@ -402,8 +402,7 @@ public class GameResult : MonoBehaviour {
 				Clear6Buttons[0].onClick.RemoveAllListeners();
 				Clear6Buttons[1].onClick.RemoveAllListeners();
 				Destroy(Clear6WindowInst.gameObject);
-			RectTransform inst = Instantiate(CommonWindow) as RectTransform;
-				CommonWindowInst = inst;
+				CommonWindowInst = Instantiate(CommonWindow);
 				CommonWindowInst.SetParent(CanvasRoot, false);
 				
 				// Text差し替え
@@ -501,8 +500,7 @@ public class GameResult : MonoBehaviour {
 	}
 
 	public void SetStaminaOutWindow () {
-		RectTransform inst = Instantiate(StaminaOutWindow) as RectTransform;
-		StaminaOutWindowInst = inst;
+		StaminaOutWindowInst = Instantiate(StaminaOutWindow);
 		StaminaOutWindowInst.SetParent(CanvasRoot, false);
 		StaminaOutWindowButton = StaminaOutWindowInst.GetComponentsInChildren<Button>();
 		int count = 0;
@@ -553,8 +551,7 @@ public class GameResult : MonoBehaviour {
 			yield return null;
 		}
 
-		RectTransform inst = Instantiate(CommonWindow) as RectTransform;
-		CommonWindowInst = inst;
+		CommonWindowInst = Instantiate(CommonWindow);
 		CommonWindowInst.SetParent(CanvasRoot, false);
 		
 		// Text差し替え
@@ -754,8 +751,7 @@ public class GameResult : MonoBehaviour {
 
 		if (mode == EGameResultState.eArea6ClearPresentGet) {
 
-			GameObject inst = Instantiate(Clear6PresentWindow) as GameObject;
-			Clear6WindowInst = inst;
+			Clear6WindowInst = Instantiate(Clear6PresentWindow);
 			Clear6WindowInst.transform.SetParent(CanvasRoot, false);
 			Clear6WindowInst.gameObject.SetActive(true);
 			
@@ -768,8 +764,7 @@ public class GameResult : MonoBehaviour {
 		
 		if (mode == EGameResultState.eArea6PerfectClearPresentGet) {
 			
-			GameObject inst = Instantiate(Clear6PresentWindow) as GameObject;
-			Clear6WindowInst = inst;
+			Clear6WindowInst = Instantiate(Clear6PresentWindow);
 			Clear6WindowInst.transform.SetParent(CanvasRoot, false);
 			Clear6WindowInst.gameObject.SetActive(true);
 			
@@ -795,8 +790,7 @@ public class GameResult : MonoBehaviour {
 
 		if (mode == EGameResultState.eArea10ClearPresentGet) {
 			
-			GameObject inst = Instantiate(Clear6PresentWindow) as GameObject;
-			Clear6WindowInst = inst;
+			Clear6WindowInst = Instantiate(Clear6PresentWindow);
 			Clear6WindowInst.transform.SetParent(CanvasRoot, false);
 			Clear6WindowInst.gameObject.SetActive(true);
 			
@@ -822,8 +816,7 @@ public class GameResult : MonoBehaviour {
 		
 		if (mode == EGameResultState.eArea10PerfectClearPresentGet) {
 			
-			GameObject inst = Instantiate(Clear6PresentWindow) as GameObject;
-			Clear6WindowInst = inst;
+			Clear6WindowInst = Instantiate(Clear6PresentWindow);
 			Clear6WindowInst.transform.SetParent(CanvasRoot, false);
 			Clear6WindowInst.gameObject.SetActive(true);
 			
