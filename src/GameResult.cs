@@ -133,8 +133,8 @@ public class GameResult : MonoBehaviour {
 		sound02 = sounds[1];
 		sound02.clip = getJingle;
 		
-		sound01.volume = (float)GlobalObject.gSEVolume;
-		sound02.volume = (float)GlobalObject.gSEVolume;
+		sound01.volume = GlobalObject.gSEVolume;
+		sound02.volume = GlobalObject.gSEVolume;
 
 		int ClearScore           = 0;
 		int ClearStageNumber     = 0;
