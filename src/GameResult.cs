@@ -218,7 +218,7 @@ public class GameResult : MonoBehaviour {
 		
 		// Table values are 1-based kinds, with 0 meaning none, so they are reduced by 1 before
 		// indexing.
-		if ( arrivalNumber > 0 && GlobalObject.gGetHoshikui[arrivalNumber-1] == 0 &&  ClearStageNumber == 6) {
+		if ( arrivalNumber > 0 && GlobalObject.gGetHoshikui[arrivalNumber-1] == 0 &&  ClearStageNumber == GlobalObject.gStageNum) {
 			purchaseHoshikuiKind = arrivalNumber - 1;
 			HoshikuiGetWindow.transform.Find("ResultCharacterGetSec").GetComponent<Image>().sprite = CharaShopArriveSec;
 				
