@@ -222,15 +222,11 @@ public class GameResult : MonoBehaviour {
 			purchaseHoshikuiKind = arrivalNumber - 1;
 			HoshikuiGetWindow.transform.Find("ResultCharacterGetSec").GetComponent<Image>().sprite = CharaShopArriveSec;
 				
-			string resultString = string.Empty;
-			resultString = string.Format(SystemText.instance.GetText(SystemText.ID.TEXT_007), area+1, GlobalObject.instance.HoshikuiName[purchaseHoshikuiKind]);
-			HoshikuiArrivalReasonText.text = resultString;
+			HoshikuiArrivalReasonText.text = string.Format(SystemText.instance.GetText(SystemText.ID.TEXT_007), area+1, GlobalObject.instance.HoshikuiName[purchaseHoshikuiKind]);
 		}else if(getItemNumber > 0 && GlobalObject.gGetHoshikui[getItemNumber-1] == 0 && ClearStageNumber >= GlobalObject.gStageClearNum){
 			getHoshikuiKind = getItemNumber - 1;
 
-			string resultString = string.Empty;
-			resultString = string.Format(SystemText.instance.GetText(SystemText.ID.TEXT_008), area+1, GlobalObject.instance.HoshikuiName[getHoshikuiKind]);
-			HoshikuiArrivalReasonText.text = resultString;
+			HoshikuiArrivalReasonText.text = string.Format(SystemText.instance.GetText(SystemText.ID.TEXT_008), area+1, GlobalObject.instance.HoshikuiName[getHoshikuiKind]);
 		}
 		// プレゼント
 		if (area == 0 && ClearStageNumber >= GlobalObject.gStageClearNum && GlobalObject.GetFlag(MenuControl.FlagMemory.eGetHoshikuiBag) == 0) {
