@@ -9,7 +9,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// The Menu jobs (J05-J19, J03's Menu part), started as `dotnet run --project host` starts them.
+// The Menu jobs, started as `dotnet run --project host` starts them.
 public class MenuJobsTests : JobTests
 {
 	long moved;
@@ -54,7 +54,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J05_AreaSelectListsTheOpenedAreas()
+	public void AreaSelectListsTheOpenedAreas()
 	{
 		for (int s = 0; s < 6; s++) GlobalObject.SetScore(0, s, 9);
 		GlobalObject.gArea[1] = GlobalObject.gArea[2] = GlobalObject.gArea[9] = 1;
@@ -81,7 +81,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J06_StageSelectShowsStarsByScoreAndCyclesAreas()
+	public void StageSelectShowsStarsByScoreAndCyclesAreas()
 	{
 		GlobalObject.SetScore(0, 0, 3);
 		GlobalObject.SetScore(0, 1, 1);
@@ -102,7 +102,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J07_StartingAStageSpendsStaminaOrOffersTheStaminaWindow()
+	public void StartingAStageSpendsStaminaOrOffersTheStaminaWindow()
 	{
 		Play.Menu();
 		Play.Type("call MenuControl.OnClickGoStageSelect 1", "tap StageButton2", "wait 0.5");
@@ -126,7 +126,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J08_StaminaRecoversOnTheGameClock()
+	public void StaminaRecoversOnTheGameClock()
 	{
 		Play.Menu();
 		GlobalObject.GainStamina(-3);
@@ -144,7 +144,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J09_CharactersArePagedIntroducedTakenAlongAndFavoured()
+	public void CharactersArePagedIntroducedTakenAlongAndFavoured()
 	{
 		GlobalObject.gGetHoshikui[2] = 2;
 		MenuControl menu = Play.Menu();
@@ -169,7 +169,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J10_OnlyOwnedCostumesAreWornAndTheChoiceIsSaved()
+	public void OnlyOwnedCostumesAreWornAndTheChoiceIsSaved()
 	{
 		GlobalObject.gGetCostume[0] = 2;
 		MenuControl menu = Play.Menu();
@@ -191,7 +191,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J11_ItemsAreUsedAfterAskingAndLeaveTheInventory()
+	public void ItemsAreUsedAfterAskingAndLeaveTheInventory()
 	{
 		foreach (int i in new[] { 0, 3, 4, 6, 6 }) GlobalObject.AddItem(i);
 		GlobalObject.GainStamina(-2);
@@ -218,7 +218,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J12_BuyingWithStarsGrantsTheEntryAndSaves()
+	public void BuyingWithStarsGrantsTheEntryAndSaves()
 	{
 		GlobalObject.gGetHoshiNumberTotal = 1000;
 		Play.Menu();
@@ -240,7 +240,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J12_ADeclinedMoneyPurchaseLeavesNoStarPurchaseBehindOnThePopup()
+	public void ADeclinedMoneyPurchaseLeavesNoStarPurchaseBehindOnThePopup()
 	{
 		GlobalObject.gGetHoshiNumberTotal = 1100;
 		GlobalObject.gGetHoshikui[1] = 1;
@@ -254,7 +254,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J13_MoneyPurchasesGoToTheStoreAndRestoreReportsOnTheOptionMenu()
+	public void MoneyPurchasesGoToTheStoreAndRestoreReportsOnTheOptionMenu()
 	{
 		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoItemShopMenu", "tap Shop 0", "tap PerchaseWinButtonBUY", "wait 0.1");
@@ -284,7 +284,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J14_OptionsSaveSettingsAndOpenTheirPanels()
+	public void OptionsSaveSettingsAndOpenTheirPanels()
 	{
 		GlobalObject.SetFlag(20, 1);
 		GlobalObject.SetFlag(28, 2);
@@ -324,7 +324,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J15_ShareFromTheProfileSendsAScreenshot()
+	public void ShareFromTheProfileSendsAScreenshot()
 	{
 		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoPlayerProfileMenu", "call MenuControl.OnClickShare", "wait 0.5");
@@ -334,7 +334,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J16_DailyBonusIsGrantedOncePerDayAndTheStreakRestartsAfterAGap()
+	public void DailyBonusIsGrantedOncePerDayAndTheStreakRestartsAfterAGap()
 	{
 		Play.Menu();
 		GlobalObject.SetFlag(15, 0);
@@ -357,7 +357,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J17_HeaderShowsTheCookieTheBonusBalloonAndTheStaminaPanel()
+	public void HeaderShowsTheCookieTheBonusBalloonAndTheStaminaPanel()
 	{
 		MenuControl menu = Play.Menu();
 		RectTransform panel = (RectTransform)Shown("StaminaTimePanel").Single().transform;
@@ -376,7 +376,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J18_FirstTimeWindowsShowOnceAndCloseWindowAdvancesTheirFlags()
+	public void FirstTimeWindowsShowOnceAndCloseWindowAdvancesTheirFlags()
 	{
 		Play.Menu(false);
 		Assert.Single(Shown("TutorialVersionInformation(Clone)"));
@@ -405,7 +405,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J19_BackReturnsEachScreenToItsParent()
+	public void BackReturnsEachScreenToItsParent()
 	{
 		GlobalObject.AddItem(0);
 		MenuControl menu = Play.Menu();
@@ -426,7 +426,7 @@ public class MenuJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J03_BackKeyOpensTheQuitWindow()
+	public void BackKeyOpensTheQuitWindow()
 	{
 		Play.Menu();
 		Play.Type("key Escape", "tap QuitNoButton");

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using State = Player.EGameState;
 
-// The stage jobs (J22-J28, J31, J03's stage part), started from the Menu as `dotnet run --project host` starts them.
+// The stage jobs, started from the Menu as `dotnet run --project host` starts them.
 public class StageJobsTests : JobTests
 {
 	Player player;
@@ -57,7 +57,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J22_PlayAStage_IntroRunStarsGoal()
+	public void PlayAStage_IntroRunStarsGoal()
 	{
 		Stage(1);
 		Assert.Equal("Stage 1-1", Text("Text"));
@@ -81,7 +81,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J23_FirstPlayWaitsForTheTutorialPanels()
+	public void FirstPlayWaitsForTheTutorialPanels()
 	{
 		Stage(5, tutorialSeen: false);
 		Assert.Single(Shown("Tutorial1(Clone)"));
@@ -99,7 +99,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J23_APanelLeftOpenByAQuitShowsAgainBeforeTheNextStagesTutorial()
+	public void APanelLeftOpenByAQuitShowsAgainBeforeTheNextStagesTutorial()
 	{
 		Stage(1, tutorialSeen: false);
 		Assert.Single(Shown("Tutorial1(Clone)"));
@@ -114,7 +114,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J24_StumbleBlockWaterAndSignboards()
+	public void StumbleBlockWaterAndSignboards()
 	{
 		Stage(1);
 		Until(() => X > 42.5f);
@@ -137,7 +137,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J25_Gimmicks()
+	public void Gimmicks()
 	{
 		Stage(1);
 		Transform rising = Object("UpMoveObject").transform;
@@ -167,7 +167,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J26_PauseResumeRetryAndQuit()
+	public void PauseResumeRetryAndQuit()
 	{
 		Stage(1);
 		Play.Type("wait 5", "tap PauseButton");
@@ -192,7 +192,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J27_FallOutThenRetryOrGiveUp()
+	public void FallOutThenRetryOrGiveUp()
 	{
 		Stage(1);
 		Until(() => Play.Find<RetryGame>() != null);
@@ -216,7 +216,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J28_ResultAddsStarsShowsRewardsInTurnAndSaves()
+	public void ResultAddsStarsShowsRewardsInTurnAndSaves()
 	{
 		for (int s = 1; s < 4; s++) GlobalObject.SetScore(0, s, 1);
 		for (int a = 1; a < 6; a++) GlobalObject.gArea[a] = 4;
@@ -254,7 +254,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J28_TheLastAreaStoresItsClearCountAndItsPresentIsGiven()
+	public void TheLastAreaStoresItsClearCountAndItsPresentIsGiven()
 	{
 		for (int s = 0; s < 3; s++) GlobalObject.SetScore(9, s, 1);
 		for (int a = 6; a < 10; a++) GlobalObject.gArea[a] = a < 9 ? 4 : 1;
@@ -266,7 +266,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J28_RetryFromResultSpendsStaminaAndReloads()
+	public void RetryFromResultSpendsStaminaAndReloads()
 	{
 		Stage(1);
 		ToGoal();
@@ -277,7 +277,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J31_AnimationEventHelpers()
+	public void AnimationEventHelpers()
 	{
 		Stage(1);
 		Assert.Equal(5f, Play.Find<Camera>().orthographicSize, 3);
@@ -303,7 +303,7 @@ public class StageJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J03_BackKeyInAStageSavesAndQuits()
+	public void BackKeyInAStageSavesAndQuits()
 	{
 		Stage(1);
 		GlobalObject.gGetHoshiNumberTotal = 42;

@@ -34,7 +34,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J01_StartGame_FirstRunPlaysTheOpening_LaterOpensTheMenu()
+	public void StartGame_FirstRunPlaysTheOpening_LaterOpensTheMenu()
 	{
 		Assert.Contains("VerText: " + GlobalObject.instance.DrawVersion, Screen());
 		Play.Type("call TitleScene.OnClickGameStart");
@@ -50,7 +50,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J02_CreditsAndNews_OpenInTheMenu_AndBackReturnsToTitle()
+	public void CreditsAndNews_OpenInTheMenu_AndBackReturnsToTitle()
 	{
 		Play.Type("call TitleScene.OnClickGotoCredits");
 		Assert.NotNull(Play.Find<EventPageScroll>()); // the first run shows the opening instead
@@ -65,7 +65,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J03_BackKeyOnTitle_AsksFirst_ThenSavesAndQuits()
+	public void BackKeyOnTitle_AsksFirst_ThenSavesAndQuits()
 	{
 		Play.Type("key Escape");
 		Assert.Contains("QuitMesText: ゲームを終了しますか？", Screen());
@@ -85,7 +85,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J04_Opening_PagesThroughToTheMenu_AndAReplayReturnsToOptions()
+	public void Opening_PagesThroughToTheMenu_AndAReplayReturnsToOptions()
 	{
 		Play.Type("call TitleScene.OnClickGameStart", "tap NextPageButton", "wait 2");
 		Assert.Contains("Subtitling: オープニング 1/4", Screen()); // the page button waits 0.5 s
@@ -99,7 +99,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J20_DebugMenu_TogglesProgress_ChangesValues_AndResets()
+	public void DebugMenu_TogglesProgress_ChangesValues_AndResets()
 	{
 		Play.Type("scene DebugMenu", "tap Area2", "tap Stage3");
 		Assert.Equal(1, GlobalObject.gArea[1]);
@@ -126,7 +126,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J21_TradeLaw_ReturnsToOptions_AndTheBackKeySavesAndQuits()
+	public void TradeLaw_ReturnsToOptions_AndTheBackKeySavesAndQuits()
 	{
 		Play.Type("scene TradeLaw", "call TradeLaw.OnClickQuit", "wait 0.1");
 		Assert.Equal(Mode.eMenuModeOptionMenu, MenuMode());
@@ -136,7 +136,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J29_Progress_SurvivesQuitAndStart_WithStaminaRecoveredMeanwhile()
+	public void Progress_SurvivesQuitAndStart_WithStaminaRecoveredMeanwhile()
 	{
 		GlobalObject.gGetHoshiNumberTotal = 500;
 		GlobalObject.SetFlag(0, 1);
@@ -167,7 +167,7 @@ public class TitleJobsTests : JobTests
 	}
 
 	[Fact]
-	public void J30_Sound_BgmPerScene_AndEffectsAtTheSetVolumes()
+	public void Sound_BgmPerScene_AndEffectsAtTheSetVolumes()
 	{
 		Play.Type("call TitleScene.OnClickGameStart");
 		Assert.True(Source("BGM2").isPlaying);
