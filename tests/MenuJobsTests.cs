@@ -58,7 +58,7 @@ public class MenuJobsTests : JobTests
 	{
 		for (int s = 0; s < 6; s++) GlobalObject.SetScore(0, s, 9);
 		GlobalObject.gArea[1] = GlobalObject.gArea[2] = GlobalObject.gArea[9] = 1;
-		GlobalObject.SetFlag(13, 2);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eStoryDemo13, 2);
 		Play.Menu();
 		Assert.Equal(new[] { "Area 1", "Area 3" }, Texts("AreaName"));
 		Assert.Equal(new[] { "エリア 1", "エリア 3", "エリア 10" }, Texts("AreaNum"));
@@ -66,7 +66,7 @@ public class MenuJobsTests : JobTests
 		Assert.Single(Shown("AreaAllClearMark"));
 		Assert.True(Shown("ScollItemNode(Clone)").ElementAt(1).GetComponent<Animator>().GetBool("IN"));
 		Play.Type("wait 0.6");
-		Assert.Equal(0, GlobalObject.GetFlag(13));
+		Assert.Equal(0, GlobalObject.GetFlag(MenuControl.FlagMemory.eStoryDemo13));
 		Play.Type("tap Area 3");
 		Assert.Single(Shown("NoImplementedWindow(Clone)"));
 		Play.Type("tap NoImplementedCloseButton");
@@ -286,8 +286,8 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void OptionsSaveSettingsAndOpenTheirPanels()
 	{
-		GlobalObject.SetFlag(20, 1);
-		GlobalObject.SetFlag(28, 2);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eGetHoshikuiPlayFatigues, 1);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eClear1st4AriaAnd12, 2);
 		Play.Menu();
 		Play.Type("call MenuControl.OnClickGotoSoundSettingsMenu", "slider VolumeBGMSetting 0.25", "slider VolumeSESetting 0.5",
 			"call MenuControl.OnClickReturnPrevious", "call MenuControl.GoNoticeSettings", "slider PushNoticeSlider1 1",
@@ -337,7 +337,7 @@ public class MenuJobsTests : JobTests
 	public void DailyBonusIsGrantedOncePerDayAndTheStreakRestartsAfterAGap()
 	{
 		Play.Menu();
-		GlobalObject.SetFlag(15, 0);
+		GlobalObject.SetFlag((int)GlobalObject.eFLAG.eFLAG_DAILY_BONUS_DAY, 0);
 		Play.Type("wait 4.5");
 		Assert.StartsWith("通算デイリーボーナス1日目", Text("DailyBonus_Text_Day"));
 		Assert.Equal(10, GlobalObject.gGetHoshiNumberTotal);
@@ -353,7 +353,7 @@ public class MenuJobsTests : JobTests
 		Assert.StartsWith("通算デイリーボーナス1日目", Text("DailyBonus_Text_Day"));
 		Reopen();
 		Assert.Equal(40, GlobalObject.gGetHoshiNumberTotal);
-		Assert.Equal(1, GlobalObject.GetFlag(16));
+		Assert.Equal(1, GlobalObject.GetFlag((int)GlobalObject.eFLAG.eFLAG_DAILY_BONUS_TOTAL));
 	}
 
 	[Fact]
@@ -387,8 +387,8 @@ public class MenuJobsTests : JobTests
 		Play.Type("tap CloseButton");
 		Assert.Equal(2, GlobalObject.GetFlag(6));
 		Assert.Single(Shown("TutorialStageSelection2(Clone)"));
-		GlobalObject.SetFlag(8, 1);
-		GlobalObject.SetFlag(9, 1);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eGetHoshikui, 1);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eGetCostume, 1);
 		Play.Type("call CloseWindow.OnClickCloseWindow", "wait 3");
 		Assert.Single(Shown("TutorialFirstGetHoshikui(Clone)"));
 		Assert.Empty(Shown("TutorialFirstGetCostume(Clone)"));
@@ -396,8 +396,8 @@ public class MenuJobsTests : JobTests
 		Assert.Single(Shown("TutorialFirstGetCostume(Clone)"));
 		Play.Type("tap CloseButton", "call MenuControl.OnClickGoStageSelect 1", "wait 3");
 		Assert.Empty(Shown("CloseButton"));
-		GlobalObject.SetFlag(10, 1);
-		GlobalObject.SetFlag(24, 1);
+		GlobalObject.SetFlag((int)GlobalObject.EFlag.eFlag_FirstStageClear, 1);
+		GlobalObject.SetFlag(MenuControl.FlagMemory.eFirstBoosClear, 1);
 		Play.Type("call MenuControl.OnClickGoStageSelect 1", "wait 3");
 		Assert.Equal(Sys(SystemText.ID.TEXT_058), Text("CommonMesText"));
 		Play.Type("tap CommonWindowButton", "wait 3");

@@ -40,7 +40,7 @@ static class Play
 			GlobalObject.SetFlag(6, 2);
 			GlobalObject.SetFlag(25, GlobalObject.instance.gGameAppVersion);
 		}
-		GlobalObject.SetFlag(15, (int)((GlobalObject.GetTime() - 10800000) / Day));
+		GlobalObject.SetFlag((int)GlobalObject.eFLAG.eFLAG_DAILY_BONUS_DAY, (int)((GlobalObject.GetTime() - 10800000) / Day));
 		Type("call TitleScene.OnClickGameStart", "wait 0.1");
 		return Find<MenuControl>();
 	}

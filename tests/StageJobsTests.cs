@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using State = Player.EGameState;
+using Flag = GlobalObject.EFlag;
 
 // The stage jobs, started from the Menu as `dotnet run --project host` starts them.
 public class StageJobsTests : JobTests
@@ -14,7 +15,7 @@ public class StageJobsTests : JobTests
 	// Past the opening and the Menu's first-time windows into stage n of the area; tutorialSeen: flag 1 done.
 	void Stage(int n, bool tutorialSeen = true, int area = 1)
 	{
-		if (tutorialSeen) GlobalObject.SetFlag(1, 4);
+		if (tutorialSeen) GlobalObject.SetFlag((int)Flag.eFlag_Tutorial1, 4);
 		Play.Menu();
 		Play.Type("call MenuControl.OnClickGoStageSelect " + area,
 			"call MenuControl.OnClickGotoStage " + n, "wait 1.1");
@@ -93,7 +94,7 @@ public class StageJobsTests : JobTests
 		Play.Type("tap TutorialCloseButton", "wait 0.1");
 		Assert.Equal(State.eReady, player.getStatus());
 		Assert.Empty(Shown("Tutorial2(Clone)"));
-		Assert.Equal(new[] { 4, 4, 0 }, new[] { 1, 2, 23 }.Select(GlobalObject.GetFlag));
+		Assert.Equal(new[] { 4, 4, 0 }, new[] { Flag.eFlag_Tutorial1, Flag.eFlag_Tutorial2, Flag.eFlag_Tutorial3 }.Select(f => GlobalObject.GetFlag((int)f)));
 		Play.Type("wait 4.6");
 		Assert.Equal(State.eMove, player.getStatus());
 	}
