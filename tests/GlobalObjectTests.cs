@@ -82,9 +82,9 @@ public class GlobalObjectTests : IDisposable
 	public void ClockOffsetAccumulates()
 	{
 		long before = GlobalObject.GetTime();
-		Move(86400000L);
-		Move(86400000L);
-		Assert.InRange(GlobalObject.GetTime() - before, 2 * 86400000L, 2 * 86400000L + 1000);
+		Move(Play.Day);
+		Move(Play.Day);
+		Assert.InRange(GlobalObject.GetTime() - before, 2 * Play.Day, 2 * Play.Day + 1000);
 	}
 
 	[Fact]
