@@ -359,7 +359,7 @@ public class MenuJobsTests : JobTests
 	[Fact]
 	public void HeaderShowsTheCookieTheBonusBalloonAndTheStaminaPanel()
 	{
-		MenuControl menu = Play.Menu();
+		Play.Menu();
 		RectTransform panel = (RectTransform)Shown("StaminaTimePanel").Single().transform;
 		Play.Type("wait 4");
 		Assert.Equal(0, panel.anchoredPosition.x, 1);
