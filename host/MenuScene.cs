@@ -347,17 +347,15 @@ public static class MenuScene
 		mc.TutorialFirstAfterAreaClear = tutorials[7];
 		mc.TutorialVersionInformation = tutorials[8];
 		mc.TutorialReviewGame = tutorials[9];
-		GlobalObject data = GlobalObject.instance;
 		mc.AreaSelectIcon = Build.NewSprites("AreaSelectIcon", GlobalObject.gAreaNum + 1);
 		mc.CharaSelectIcon = Build.NewSprites("CharaSelectIcon", GlobalObject.gHoshikuiKindMax);
 		mc.CostumeSelectIcon = Build.NewSprites("CostumeSelectIcon", GlobalObject.gCostumeKindMax);
 		mc.CostumeSuitSelectIcon = Build.NewSprites("CostumeSuitSelectIcon", GlobalObject.gCostumeSuitKindMax);
-		mc.ItemSelectIcon = Build.NewSprites("ItemSelectIcon", data.ItemIDMax);
+		mc.ItemSelectIcon = Build.NewSprites("ItemSelectIcon", GlobalObject.instance.ItemIDMax);
 		// Blanks for fields no code shows go in StageSelect, which every Go* hides.
 		Build.FillBlanks(mc, mc.StageSelect.transform);
 
-		GameObject daily = Build.NewObject("DailyBonusControl", canvas, typeof(RectTransform));
-		DailyBonusControl dailyControl = daily.AddComponent<DailyBonusControl>();
+		DailyBonusControl dailyControl = Build.NewObject("DailyBonusControl", canvas, typeof(RectTransform)).AddComponent<DailyBonusControl>();
 		dailyControl.CanvasRoot = canvas;
 		dailyControl.DailyBonus = dailyBonus;
 	}
