@@ -135,11 +135,7 @@ public static class StageScenes
 		chest.ChengeColor = Color.yellow;
 		UpperFloorSpawn spawn = Build.NewObject("UpperFloorSpawn", null, typeof(UpperFloorSpawn)).GetComponent<UpperFloorSpawn>();
 		spawn.transform.position = new Vector3(-50, 0, 0);
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject floor = Ground("UpperFloor", -1, 1, 0, 0.5f);
-			floor.transform.SetParent(spawn.transform, true);
-		}
+		for (int i = 0; i < 3; i++) Ground("UpperFloor", -1, 1, 0, 0.5f).transform.SetParent(spawn.transform, true);
 		Box("UpperFloorSpawnEnter", null, 16, 5, 1, 2, true, typeof(UpperFloorSpawnEnter)).GetComponent<UpperFloorSpawnEnter>().sendSpawns = new[] { spawn };
 		Box("UpperFloorSpawnExit", null, 22, 5, 1, 2, true, typeof(UpperFloorSpawnExit)).GetComponent<UpperFloorSpawnExit>().sendSpawns = new[] { spawn };
 		Box("SignBoardL", "SignBoardL", 56, 2.6f, 2, 2, true, typeof(SpriteRenderer));
@@ -149,8 +145,7 @@ public static class StageScenes
 		warp.target = new Vector3(74, 8, 0);
 		warp.isStopAfter = true;
 		Build.NewObject("WarpRock", warp.transform, typeof(SpriteRenderer));
-		GameObject balance = Ground("BalanceFloor", 77, 79, 3.4f, 0.4f);
-		balance.AddComponent<balanceFloor>().balanceVec = new Vector3(0, 0, 15);
+		Ground("BalanceFloor", 77, 79, 3.4f, 0.4f).AddComponent<balanceFloor>().balanceVec = new Vector3(0, 0, 15);
 		Build.NewObject("UpMoveObject", null, typeof(SpriteRenderer), typeof(upMoveObject)).transform.position = new Vector3(10, 2, 0);
 		Box("GoalPoint", "GoalPoint", 94, 1.5f, 1, 3, false, typeof(SpriteRenderer));
 	}
