@@ -356,8 +356,7 @@ namespace UnityEngine
 			c.endFrame = -1;
 			c.resumeAt = -1;
 			c.readyFrame = Time.frameCount + 1;
-			bool more;
-			more = Logged(() => c.routine.MoveNext()) is true;
+			bool more = Logged(() => c.routine.MoveNext()) is true;
 			if (!more) { c.done = true; return; }
 			object y = c.routine.Current;
 			if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
