@@ -15,8 +15,7 @@ public class DailyBonusControl : MonoBehaviour {
 	public float waitTime = 4;
 
 	void Start(){
-		RectTransform rectDailyBonus = GameObject.Instantiate( DailyBonus ) as RectTransform;
-		DailyBonusInst = rectDailyBonus;
+		DailyBonusInst = GameObject.Instantiate( DailyBonus );
 
 		DailyBonusInst.SetParent( CanvasRoot, false );
 		DailyBonusInst.gameObject.SetActive( false );
