@@ -75,8 +75,7 @@ public class RetryOk : MonoBehaviour {
 
     public void SetStaminaOutWindow()
     {
-        RectTransform Win = Instantiate( StaminaOutWindow );
-        StaminaOutWindowInst = Win;
+        StaminaOutWindowInst = Instantiate( StaminaOutWindow );
         StaminaOutWindowInst.SetParent( CanvasRoot, false );
 
         // The button array is kept so OnClickStaminaOut can clear the same buttons; index 0 plays
@@ -129,8 +128,7 @@ public class RetryOk : MonoBehaviour {
             yield return null;
         }
 
-        RectTransform Win = Instantiate( CommonWindow );
-        CommonWindowInst = Win;
+        CommonWindowInst = Instantiate( CommonWindow );
         CommonWindowInst.SetParent( CanvasRoot, false );
 
         Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>() as Text[];
