@@ -80,7 +80,7 @@ public class RetryOk : MonoBehaviour {
 
         // The button array is kept so OnClickStaminaOut can clear the same buttons; index 0 plays
         // the reward video.
-        StaminaOutWindowButton = StaminaOutWindowInst.GetComponentsInChildren<Button>() as Button[];
+        StaminaOutWindowButton = StaminaOutWindowInst.GetComponentsInChildren<Button>();
         int i = 0;
         foreach( Button d in StaminaOutWindowButton )
         {
@@ -131,7 +131,7 @@ public class RetryOk : MonoBehaviour {
         CommonWindowInst = Instantiate( CommonWindow );
         CommonWindowInst.SetParent( CanvasRoot, false );
 
-        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>() as Text[];
+        Text[] txt = CommonWindowInst.GetComponentsInChildren<Text>();
         foreach( Text tx in txt )
         {
             if( tx.name == "CommonMesText" )
