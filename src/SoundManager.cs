@@ -77,7 +77,7 @@ public class SoundManager : MonoBehaviour
             // Sound effect i sits at source i + 3. For example, SEData[1] goes to source 4. SEData
             // needs at least four clips.
             soundData[i + bgmNum].clip = SEData[i];
-            soundData[i + bgmNum].volume = (float)GlobalObject.gSEVolume;
+            soundData[i + bgmNum].volume = GlobalObject.gSEVolume;
         }
 
     }
@@ -108,7 +108,7 @@ public class SoundManager : MonoBehaviour
             GlobalObject.gBGMVolume = 1;
         }
 
-        soundData[no].volume = (float)GlobalObject.gBGMVolume;
+        soundData[no].volume = GlobalObject.gBGMVolume;
         // Does not stop a track that is already playing, so callers call StopBGM first.
         soundData[no].Play();
     }
@@ -127,7 +127,7 @@ public class SoundManager : MonoBehaviour
     {
         if (bgmNowPlaying != -1)
         {
-            soundData[bgmNowPlaying].volume = (float)GlobalObject.gBGMVolume;
+            soundData[bgmNowPlaying].volume = GlobalObject.gBGMVolume;
         }
     }
 
@@ -141,7 +141,7 @@ public class SoundManager : MonoBehaviour
 
         no += bgmNum;
 
-        soundData[no].volume = (float)GlobalObject.gSEVolume;
+        soundData[no].volume = GlobalObject.gSEVolume;
         // PlayOneShot lets repeats of one effect overlap instead of restarting it.
         soundData[no].PlayOneShot(soundData[no].clip);
     }
