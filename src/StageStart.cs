@@ -23,7 +23,7 @@ public class StageStart : MonoBehaviour
 		Text star = transform.FindChild ("StartEffectTarget/StartEffectTargetNum").GetComponent<Text> ();
 		GlobalObject gd = GameObject.Find ("GameData").GetComponent<GlobalObject> ();
 		// Six stages per area; area 2, stage 3 reads index (2-1)*6+3-1 = 8.
-		star.text = "" + gd.StagePassingMark [(GlobalObject.gSelectedArea-1)*6+GlobalObject.gSelectedStage-1];
+		star.text = "" + gd.StagePassingMark [(GlobalObject.gSelectedArea-1)*GlobalObject.gStageNum+GlobalObject.gSelectedStage-1];
 
 		Text coreCount = transform.FindChild ("StartEffectHigh/StartEffectHighNum").GetComponent<Text> ();
 		// GetScore takes zero-based area and stage.
