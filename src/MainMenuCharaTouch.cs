@@ -25,8 +25,8 @@ public class MainMenuCharaTouch : MonoBehaviour {
     public void OnButton()
     {
         // Holds the number of motions, 5, so index 4 wraps to 0.
-        int day = System.Enum.GetNames(typeof(Motion)).Length;
-        int index = ((int)motion + 1) % day;
+        int motionCount = System.Enum.GetNames(typeof(Motion)).Length;
+        int index = ((int)motion + 1) % motionCount;
         motion = (Motion)System.Enum.ToObject(typeof(Motion), index);
 
         // Resets every parameter and stops a running jump first, so motions don't overlap.
