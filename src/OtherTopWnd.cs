@@ -9,15 +9,15 @@ public class OtherTopWnd : MonoBehaviour {
     // 表示中のオブジェクトの画像を順番に差し替える
     public void UpdateBG()
     {
-		int num = 0;
+		int spriteIndex = 0;
 		foreach( GameObject wtObject in ChengeObj )
 		{
 			if( wtObject.activeInHierarchy )
 			{
-				wtObject.transform.GetComponent<Image>().sprite = WndImg[num];
+				wtObject.transform.GetComponent<Image>().sprite = WndImg[spriteIndex];
 				// Only active objects count; the sprites cycle, so with 3 sprites the fourth
 				// active object gets the first again.
-				num = ++num % WndImg.Length;
+				spriteIndex = ++spriteIndex % WndImg.Length;
 			}
 		}
     }
