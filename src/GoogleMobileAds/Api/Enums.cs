@@ -51,8 +51,6 @@ namespace GoogleMobileAds.Api
         /// </summary>
         CustomTemplate
     }
-    // A semicolon after an enum body is allowed by C# and has no effect.
-    ;
 
     /// <summary>
     /// Failure is 0, so an unset PurchaseResolutionType reads as Failure.
