@@ -56,8 +56,8 @@ public partial class MenuControl : MonoBehaviour {
 		}
 		
 		ButtonListPage			= 1;
-		// Rounds up so a partial page still counts. For example, 7 owned characters with
-		// ButtonListPageNum 3 gives (7+2)/3 = 3 pages. With none owned, the result is 0, so the
+		// Rounds up so a partial page still counts. For example, 10 owned characters with
+		// ButtonListPageNum 8 gives (10+7)/8 = 2 pages. With none owned, the result is 0, so the
 		// page text reads " 1/ 0".
 		ButtonListPageMax		= (CharInfoCharMax + ButtonListPageNum - 1) / ButtonListPageNum;	
 		
@@ -74,7 +74,7 @@ public partial class MenuControl : MonoBehaviour {
 		int					Nest;
 		int					i;
 		
-		// Gives the zero-based count of owned entries to skip. Page 2 with 3 per page skips 3
+		// Gives the zero-based count of owned entries to skip. Page 2 with 8 per page skips 8
 		// owned entries.
 		item					= (ButtonListPage - 1) * ButtonListPageNum;
 
