@@ -28,7 +28,7 @@ public partial class MenuControl : MonoBehaviour {
         for (int i = 0; i < GlobalObject.instance.JewelIDMax; i++)
         { 
 
-            RectTransform item = Instantiate(ScollItemNode) as RectTransform;
+            RectTransform item = Instantiate(ScollItemNode);
             item.SetParent(MenuContent, false);
 
             // GetComponentsInChildren includes the root and inactive children are skipped by
